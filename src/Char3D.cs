@@ -1,5 +1,4 @@
 using System.Net.Mime;
-using System.Runtime.Remoting.Metadata;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using Rect = UnityEngine.Rect;

@@ -798,6 +798,30 @@ public partial class Cube : MonoBehaviour
 			isSolved = true;
 	}
 
+	// Intersects the ray, taken into the cube's local space, with the plane through v0, v1 and v2.
+	// point is (u, v) with the hit at v0 + (v1-v0)*u + (v2-v0)*v; true when both lie in 0..1.
+	private bool GetIntersection(Ray ray, FacePlane plane, out Vector2 point) {
+		point = Vector2.zero;
+		if(plane.state == FacePlane.State.Disabled)
+			return false;
+
+		Vector3 origin = transform.InverseTransformPoint(ray.origin);
+		Vector3 dir = transform.InverseTransformPoint(ray.origin + ray.direction) - origin;
+		Vector3 e1 = plane.v1 - plane.v0;
+		Vector3 e2 = plane.v2 - plane.v0;
+		Vector3 normal = Vector3.Cross(e1, e2);
+		float denom = Vector3.Dot(dir, normal);
+		if(Mathf.Abs(denom) < 1e-6f)
+			return false;
+
+		Vector3 w = origin + dir * (Vector3.Dot(plane.v0 - origin, normal) / denom) - plane.v0;
+		float d11 = Vector3.Dot(e1, e1), d12 = Vector3.Dot(e1, e2), d22 = Vector3.Dot(e2, e2);
+		float w1 = Vector3.Dot(w, e1), w2 = Vector3.Dot(w, e2);
+		float det = d11 * d22 - d12 * d12;
+		point = new Vector2((d22 * w1 - d12 * w2) / det, (d11 * w2 - d12 * w1) / det);
+		return point.x >= 0f && point.x <= 1f && point.y >= 0f && point.y <= 1f;
+	}
+
 	private void StartSliceRotate(FacePlane p, Vector2 st, Axis axis) {
 		// Snaps the hit point to the centre of the sticker cell under it, in 0..1 face
 		// coordinates. For size 3, 0.4 becomes 1.2, then 1.5, then 0.5.

@@ -82,7 +82,7 @@ public class DemoCube : Cube {
 			if ( moves.Count == 0 ) {
 				demoState = DemoState.Mixed;
 			}
-			else if ( state == State.Normal ) {
+			else if ( state == CubeState.Normal ) {
 				MoveData cMove = moves[moves.Count-1];
 				Rotate( cMove, false );
 				MoveManager.AddMove( cMove.axis, cMove.sliceIndex, cMove.inverse );
@@ -95,7 +95,7 @@ public class DemoCube : Cube {
 			if ( MoveManager.MoveCount == 0 ) {
 				demoState = DemoState.Normal;
 			}
-			else if ( state == State.Normal ) {
+			else if ( state == CubeState.Normal ) {
 				MoveData cMove = MoveManager.UndoMove();
 				Rotate( cMove, false );
 			}

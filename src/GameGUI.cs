@@ -150,7 +150,7 @@ public class GameGUI : MonoBehaviour
 	public void UndoButtonPressed()
 	{
 		// Undo is blocked while solved or inspecting. Redo checks neither of these.
-		if ( !IsPaused && CubeManager.mainCube.State == Cube.StateType.Default && !CubeManager.mainCube.IsSolved && !CubeManager.mainCube.IsInspecting )
+		if ( !IsPaused && CubeManager.mainCube.State == CubeState.Normal && !CubeManager.mainCube.IsSolved && !CubeManager.mainCube.IsInspecting )
 		{
 			MoveData move = MoveManager.UndoMove();
 			if ( move != null )
@@ -162,7 +162,7 @@ public class GameGUI : MonoBehaviour
 
 	public void RedoButtonPressed()
 	{
-		if ( !IsPaused && CubeManager.mainCube.State == Cube.StateType.Default )
+		if ( !IsPaused && CubeManager.mainCube.State == CubeState.Normal )
 		{
 			MoveData move = MoveManager.RedoMove();
 			if ( move != null )

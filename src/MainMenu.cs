@@ -30,12 +30,13 @@ public class MainMenu : MonoBehaviour {
 
 		PlayerPrefs.SetString("PreviousLevel", SceneManager.GetActiveScene().name);
 
-		// On the launch menu, everything after this, including button handlers and sign-in, runs
-		// only on the first launch.
+		// On the launch menu of a later launch, the MoreFun screen is shown first; its Exit
+		// returns here, and then the buttons get their handlers.
 		if (RenmetoSceneManager.IsLaunchMenu)
 		{
 			if (!MoreFunSceneManager.isFirstLaunch())
 			{
+				MoreFunSceneManager.showMoreFunScene();
 				return; 
 			}
 		}

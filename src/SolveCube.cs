@@ -342,7 +342,7 @@ public class SolveCube : Cube, MessageBoxButtonListener {
 			FindSolution = 2;
 		}
 
-		if(state == CubeState.Ready && Rotating) {
+		if(state == CubeState.Normal && Rotating) {
 			UpdateTexts();
 			Rotating = false;
 		}

@@ -1,0 +1,36 @@
+// The launch menu: the demo cube flying in along its path, the 3D buttons in front of the camera, and
+// the services the game keeps across scenes.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void MainMenu()
+	{
+		Services();
+		Camera cam = MainCamera(new Vector3(0f, 1.5f, -4f), Vector3.zero);
+		cam.gameObject.AddComponent<SpinNBob>();
+		Background();
+
+		MainMenu menu = Add<MainMenu>("MainMenu");
+		menu.PlayBtn = Button3D("PlayBtn", cam.transform, new Vector3(0f, -0.9f, 3f));
+		menu.SolverBtn = Button3D("SolverBtn", cam.transform, new Vector3(-0.9f, -1.3f, 3f));
+		menu.TeacherBtn = Button3D("TeacherBtn", cam.transform, new Vector3(0.9f, -1.3f, 3f));
+		menu.LeaderboardBtn = Button3D("LeaderboardBtn", cam.transform, new Vector3(-0.9f, 1.3f, 3f));
+		menu.MoreFunBtn = Button3D("MoreFunBtn", cam.transform, new Vector3(0.9f, 1.3f, 3f));
+		menu.MoreFunManagerObj = Add<MoreFunSceneManager>("MoreFunSceneManager").gameObject;
+		menu.MoreFunNotification = Obj("MoreFunNotification", menu.MoreFunBtn.transform);
+
+		GameObject cube = Obj("MenuCube");
+		cube.AddComponent<DemoCube>();
+		MenuCube menuCube = cube.AddComponent<MenuCube>();
+		menuCube.Path = new List<Transform>();
+		for (int i = 0; i < 3; i++)
+		{
+			Transform marker = Obj("CUBE_POS_" + i).transform;
+			marker.localPosition = new Vector3(0f, 3f - 1.5f * i, 2f - i);
+			menuCube.Path.Add(marker);
+		}
+		menuCube.AppearObjects = new List<Transform> { menu.PlayBtn.transform, menu.SolverBtn.transform, menu.TeacherBtn.transform, menu.LeaderboardBtn.transform, menu.MoreFunBtn.transform };
+	}
+}
