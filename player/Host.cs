@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -30,8 +31,8 @@ public static class Host
 
 	// A new process starts with fresh static fields. Several launches in one process get the same: the
 	// first launch notes each game and stand-in static as its initializer left it, later launches put
-	// those values back and empty the collections that started empty. The solver's tables are only a
-	// cache and stay.
+	// those values back and empty the collections. The engine resets its own state (Engine.Reset) and
+	// keeps its settings; the solver's tables are only a cache and stay.
 	static List<KeyValuePair<FieldInfo, object>> initialStatics;
 
 	static void ResetStatics()
@@ -41,7 +42,8 @@ public static class Host
 			initialStatics = new List<KeyValuePair<FieldInfo, object>>();
 			List<Type> types = new List<Type>();
 			foreach (Assembly assembly in new[] { typeof(CubeManager).Assembly, typeof(Engine).Assembly })
-				types.AddRange(assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !SolverTypes.Contains(t.Name)));
+				types.AddRange(assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !SolverTypes.Contains(t.Name)
+					&& (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine") || t.Name == "Social")));
 			foreach (Type t in typeof(CubeManager).Assembly.GetTypes())
 				for (Type b = t.BaseType; b != null; b = b.BaseType)
 					if (b.IsGenericType && !b.ContainsGenericParameters)
@@ -92,7 +94,7 @@ public static class Host
 			?? UIButtons().FirstOrDefault(b => b.GetComponentsInChildren<Text>().Any(t => t.text == name));
 		if (button != null)
 		{
-			if (!button.interactable)
+			if (!button.interactable || UnityEngine.Object.FindObjectOfType<EventSystem>() == null || BehindMessageBox(button.transform))
 				return false;
 			button.onClick.Invoke();
 			Frames(1);
@@ -107,6 +109,13 @@ public static class Host
 		Input.ReleaseTouch(0);
 		Frames(2);
 		return true;
+	}
+
+	// An open message box covers the screen: only its own buttons take a tap.
+	static bool BehindMessageBox(Transform button)
+	{
+		MessageBox box = MessageBoxQueue.Instance != null ? MessageBoxQueue.Instance.CurrentMessageBox : null;
+		return box != null && box.IsVisible && !box.HasButton(button.GetComponent<Button>());
 	}
 
 	static IEnumerable<Button> UIButtons()

@@ -249,7 +249,7 @@ public static class Search
 			if (h == 0)
 			{
 				// Both distances are 0 only at the solved position.
-				return depth == togo ? Found : NotFound;
+				return togo == 0 ? Found : NotFound;
 			}
 			if (h > togo)
 			{
