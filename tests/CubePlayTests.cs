@@ -119,6 +119,7 @@ public class CubePlayTests : GameTest
 		Assert.Null(Shown("TimerTxt"));
 		Host.Frames(150);
 		Assert.False(Cube.IsShuffling);
+		Assert.Contains(Object.FindObjectsOfType<Cubette>(), c => c.transform.localRotation != Quaternion.identity);
 		Assert.Equal("03", Shown("InspectionTimerTxt"));
 		Host.Frames(120);
 		Assert.Equal("01", Shown("InspectionTimerTxt"));
@@ -239,7 +240,8 @@ public class CubePlayTests : GameTest
 	[Fact]
 	public void SolvingTheCubeShowsTheWinViewAndDeletesItsSave()
 	{
-		// The menu's demo cube is solved at launch: its state saved as the 3x3 classic cube.
+		// The menu's demo cube is solved at launch: its state saved as the 3x3 classic cube (SaveCube skips
+		// a cube whose inspection time equals the setting; the demo cube keeps 10).
 		Launch();
 		CubeManager.InspectionTime = 2;
 		CubeManager.SaveCube();
@@ -269,9 +271,18 @@ public class CubePlayTests : GameTest
 	}
 
 	[Fact]
-	public void HomeSavesTheCubeAndTheNextVisitResumesIt()
+	public void HomeSavesThePlayedCubeAndTheNextVisitResumesIt()
 	{
+		// A cube still shuffling is dropped: the next visit starts a new one.
 		Play();
+		Host.Frames(30);
+		Tap("HomeBtn");
+		Host.Frames(1);
+		Assert.Equal("MainMenu", Scene);
+		Assert.False(File.Exists(SavePath()));
+
+		Visit();
+		Assert.True(Cube.IsShuffling);
 		UntilTimerRuns();
 		DragOnCube(LeftFaceTopRow, Vector3.back);
 		Host.Frames(100);
@@ -287,17 +298,6 @@ public class CubePlayTests : GameTest
 		Assert.Equal(layout, Layout());
 		Assert.Equal(time, Shown("TimerTxt"));
 		Assert.Equal("Moves: 1", Shown("MoveCount"));
-	}
-
-	[Fact]
-	public void HomeWhileShufflingDropsTheCube()
-	{
-		Play();
-		Host.Frames(30);
-		Tap("HomeBtn");
-		Host.Frames(1);
-		Assert.Equal("MainMenu", Scene);
-		Assert.False(File.Exists(SavePath()));
 	}
 
 	[Fact]
