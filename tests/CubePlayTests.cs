@@ -364,7 +364,7 @@ public class CubePlayTests : GameTest
 		File.WriteAllText(SavePath("gameState.json"), AmazonCommon.MiniJSON.jsonEncode(gameState));
 
 		Launch(frames: 10);
-		Assert.Empty(new[] { "Renmeto_Cube_Settings.txt", "cubeState.json", "gameState.json" }.Where(f => File.Exists(SavePath(f))));
+		Assert.DoesNotContain(new[] { "Renmeto_Cube_Settings.txt", "cubeState.json", "gameState.json" }, f => File.Exists(SavePath(f)));
 		Assert.False(CubeManager.Timer);
 		Assert.Equal(12, CubeManager.InspectionTime);
 		Assert.Equal(CubeSize.Two, CubeManager.Size);

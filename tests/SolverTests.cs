@@ -40,16 +40,18 @@ public class SolverTests : GameTest
 		Assert.NotNull(cube.StepText.text);
 		string first = cube.StepText.text;
 		Tap("NextBtn");
-		Host.Frames(30);
+		Host.Frames(45);
 		Tap("LastBtn");
-		Host.Frames(30);
+		Host.Frames(45);
 		Assert.Equal(first, cube.StepText.text);
+		// A half turn ("BB") is shown as two steps.
+		string solution = GameObject.Find("_FaceData").GetComponent<VerifyAndSolve>().Solve();
+		Assert.InRange(System.Text.RegularExpressions.Regex.Matches(solution, @"([URFDLB])(\1|!)?").Count, 1, 24);
 		int steps = int.Parse(first.Split(' ').Last());
-		Assert.InRange(steps, 1, 24);
 		for (int i = 0; i < steps; i++)
 		{
 			Tap("NextBtn");
-			Host.Frames(30);
+			Host.Frames(45);
 		}
 		Assert.True(cube.AtMax());
 		Assert.True(EverySideOneColour(cube));
@@ -97,13 +99,16 @@ public class SolverTests : GameTest
 		Assert.Equal("SolverSetupScene", Scene);
 	}
 
-	// Every sticker on each side of the cube shows the same colour cell of the atlas.
+	// Every sticker that the layout colours (all but the centres, which keep the cubette's own
+	// colours) shows the same colour cell on each side of the cube, seen square on.
 	static bool EverySideOneColour(Cube cube)
 	{
+		cube.transform.rotation = Quaternion.identity;
 		var sides = new Dictionary<CubeFace, Vector3> {
 			{ CubeFace.Right, Vector3.left }, { CubeFace.Left, Vector3.right }, { CubeFace.Top, Vector3.up },
 			{ CubeFace.Bottom, Vector3.down }, { CubeFace.Front, Vector3.forward }, { CubeFace.Back, Vector3.back } };
-		Cubette[] cubettes = cube.GetComponentsInChildren<Cubette>().Where(c => c.name.StartsWith("Cubette")).ToArray();
+		Cubette[] cubettes = cube.GetComponentsInChildren<Cubette>()
+			.Where(c => c.name.StartsWith("Cubette") && c.transform.localPosition.sqrMagnitude > 0.2f).ToArray();
 		foreach (var side in sides)
 		{
 			var colours = cubettes.Where(c => Vector3.Dot(c.transform.localPosition, side.Value) > 0.2f)

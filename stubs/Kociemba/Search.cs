@@ -7,7 +7,9 @@ using System.Text;
 /// Two-phase solver (Kociemba's algorithm). Phase 1 brings the cube into G1 = &lt;U, D, R2, L2, F2, B2&gt;
 /// (corner twist, edge flip and UD-slice position solved) by IDA* over all 18 moves; each phase-1
 /// solution is handed to phase 2, which solves inside G1 by IDA* within the remaining length.
-/// Phase-1 lengths are tried in increasing order until the total fits in maxDepth.
+/// Phase-1 lengths are tried in increasing order. The first solution within maxDepth is kept, then the
+/// search goes on for shorter totals for a fixed number of search nodes (so answers do not depend on
+/// machine speed), and the shortest found is returned.
 /// </summary>
 public static class Search
 {
@@ -69,7 +71,7 @@ public static class Search
 		/// Search nodes spent, after the first solution, looking for shorter ones. A node budget rather
 		/// than a time budget keeps the answer the same on every machine.
 		/// </summary>
-		internal static long ImproveNodes = long.Parse(Environment.GetEnvironmentVariable("IMPROVE") ?? "300000");
+		private const long ImproveNodes = 1000000;
 
 		private readonly CubieCube start;
 		private readonly int[] moves1, moves2;
