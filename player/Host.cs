@@ -133,7 +133,7 @@ public static class Host
 		MessageBox box = MessageBoxQueue.Instance != null ? MessageBoxQueue.Instance.CurrentMessageBox : null;
 		if (box != null && box.IsVisible)
 		{
-			sb.Append("message: " + box.MessageInfo.Title + ": " + box.MessageInfo.Text + " [");
+			sb.Append("message: " + box.MessageInfo.Title + ": " + box.MessageInfo.Text.Replace("\n", " | ") + " [");
 			for (int i = 0; i < box.NumberOfButtons(); i++)
 				sb.Append((i > 0 ? ", " : "") + box.GetButton(i).GetComponentInChildren<Text>().text);
 			sb.AppendLine("]");
@@ -175,7 +175,10 @@ public static class Host
 			string name = string.Join(" ", w.Skip(1));
 			return Tap(name) ? "" : "nothing to tap: " + name + "\n";
 		case "key":
-			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+			KeyCode key;
+			if (w.Length < 2 || !Enum.TryParse(w[1], true, out key))
+				return "unknown key: " + line + "\n";
+			Input.PressKey(key);
 			Frames(1);
 			return "";
 		case "pause":

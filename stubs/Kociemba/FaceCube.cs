@@ -79,9 +79,7 @@ public class FaceCube
 
 	/// <summary>
 	/// Reads 54 facelet letters (U, R, F, D, L, B). Throws ArgumentException for a wrong length or an
-	/// unknown letter. When the six centre facelets hold six different colours, colours are taken
-	/// relative to the centres (the colour on a face's centre names that face), so a cube held in
-	/// another orientation still reads correctly; with the standard centres this changes nothing.
+	/// unknown letter.
 	/// </summary>
 	public FaceCube(string cubeString)
 	{
@@ -97,19 +95,6 @@ public class FaceCube
 				throw new ArgumentException("Unknown facelet letter '" + cubeString[i] + "'.");
 			}
 			f[i] = (CubieColor)c;
-		}
-
-		int[] faceOfColor = { -1, -1, -1, -1, -1, -1 };
-		for (int face = 0; face < 6; face++)
-		{
-			faceOfColor[(int)f[face * 9 + 4]] = face;
-		}
-		if (Array.IndexOf(faceOfColor, -1) < 0)
-		{
-			for (int i = 0; i < 54; i++)
-			{
-				f[i] = (CubieColor)faceOfColor[(int)f[i]];
-			}
 		}
 	}
 

@@ -1,5 +1,6 @@
 // Stand-in for the kociemba two-phase cube solver library used by the original game (move and pruning tables), written for this project.
 using System;
+using System.Threading.Tasks;
 
 /// <summary>
 /// Coordinate move tables and pruning tables of the two-phase algorithm, built once on first use.
@@ -78,40 +79,48 @@ internal static class KociembaTables
 			}
 		}
 
-		c = new CubieCube();
 		CornerPermMove = new int[NPerm8 * NMoves2];
 		UDEdgePermMove = new int[NPerm8 * NMoves2];
+		int[] perm = new int[8], moved = new int[8];
 		for (int i = 0; i < NPerm8; i++)
 		{
+			CubieCube.Unrank(i, perm, 0, 8);
 			for (int m = 0; m < NMoves2; m++)
 			{
 				CubieCube mv = moves[Phase2Moves[m]];
-				c.CornerPerm = i;
-				c.CornerMultiply(mv);
-				CornerPermMove[i * NMoves2 + m] = c.CornerPerm;
-				c.UDEdgePerm = i;
-				c.SlicePerm = 0;
-				c.EdgeMultiply(mv);
-				UDEdgePermMove[i * NMoves2 + m] = c.UDEdgePerm;
+				// Phase-2 moves keep corners among corners and U/D-layer edges in positions 0..7.
+				for (int k = 0; k < 8; k++)
+				{
+					moved[k] = perm[mv.cp[k]];
+				}
+				CornerPermMove[i * NMoves2 + m] = CubieCube.Rank(moved, 0, 8);
+				for (int k = 0; k < 8; k++)
+				{
+					moved[k] = perm[mv.ep[k]];
+				}
+				UDEdgePermMove[i * NMoves2 + m] = CubieCube.Rank(moved, 0, 8);
 			}
 		}
 
+		CubieCube c2 = new CubieCube();
 		SlicePermMove = new int[NPerm4 * NMoves2];
 		for (int i = 0; i < NPerm4; i++)
 		{
 			for (int m = 0; m < NMoves2; m++)
 			{
-				c.UDEdgePerm = 0;
-				c.SlicePerm = i;
-				c.EdgeMultiply(moves[Phase2Moves[m]]);
-				SlicePermMove[i * NMoves2 + m] = c.SlicePerm;
+				c2.SlicePerm = i;
+				c2.UDEdgePerm = 0;
+				c2.EdgeMultiply(moves[Phase2Moves[m]]);
+				SlicePermMove[i * NMoves2 + m] = c2.SlicePerm;
 			}
 		}
 
-		TwistSlicePrune = BuildPrune(NTwist, NSlice, CubieCube.SliceSolved, TwistMove, SliceMove, NMoves);
-		FlipSlicePrune = BuildPrune(NFlip, NSlice, CubieCube.SliceSolved, FlipMove, SliceMove, NMoves);
-		CornerSlicePrune = BuildPrune(NPerm8, NPerm4, 0, CornerPermMove, SlicePermMove, NMoves2);
-		UDEdgeSlicePrune = BuildPrune(NPerm8, NPerm4, 0, UDEdgePermMove, SlicePermMove, NMoves2);
+		// The four pruning tables are independent, so they are filled in parallel.
+		Parallel.Invoke(
+			() => TwistSlicePrune = BuildPrune(NTwist, NSlice, CubieCube.SliceSolved, TwistMove, SliceMove, NMoves),
+			() => FlipSlicePrune = BuildPrune(NFlip, NSlice, CubieCube.SliceSolved, FlipMove, SliceMove, NMoves),
+			() => CornerSlicePrune = BuildPrune(NPerm8, NPerm4, 0, CornerPermMove, SlicePermMove, NMoves2),
+			() => UDEdgeSlicePrune = BuildPrune(NPerm8, NPerm4, 0, UDEdgePermMove, SlicePermMove, NMoves2));
 	}
 
 	/// <summary>

@@ -43,10 +43,5 @@ namespace Analytics
 			apiKey = androidApiKey;
 			Debug.Log("Flurry: session started with key \"" + apiKey + "\"");
 		}
-
-		public void LogEvent(string eventName)
-		{
-			Debug.Log("Flurry: event \"" + eventName + "\"" + (apiKey == null ? " (no session)" : string.Empty));
-		}
 	}
 }

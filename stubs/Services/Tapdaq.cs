@@ -31,11 +31,6 @@ namespace Tapdaq
 			return adType == InterstitialType;
 		}
 
-		public bool IsVideoEvent()
-		{
-			return adType == VideoType;
-		}
-
 		public override string ToString()
 		{
 			return adType + " [" + tag + "] " + message;

@@ -10,8 +10,7 @@ using UnityEngine;
 public enum UnibillState
 {
 	SUCCESS,
-	SUCCESS_WITH_ERRORS,
-	CRITICAL_ERROR
+	SUCCESS_WITH_ERRORS
 }
 
 /// <summary>
@@ -28,11 +27,6 @@ public class PurchasableItem
 	public string Id { get; private set; }
 
 	public string name { get; private set; }
-
-	public override string ToString()
-	{
-		return Id;
-	}
 }
 
 /// <summary>
@@ -40,15 +34,7 @@ public class PurchasableItem
 /// </summary>
 public class PurchaseEvent
 {
-	public PurchaseEvent(PurchasableItem purchasedItem, string receipt)
-	{
-		PurchasedItem = purchasedItem;
-		Receipt = receipt;
-	}
-
 	public PurchasableItem PurchasedItem { get; private set; }
-
-	public string Receipt { get; private set; }
 }
 
 /// <summary>
@@ -65,7 +51,6 @@ public static class Unibiller
 	public static event Action<bool> onTransactionsRestored;
 
 	private static readonly Dictionary<string, PurchasableItem> items = new Dictionary<string, PurchasableItem>();
-	private static readonly Dictionary<string, int> purchaseCounts = new Dictionary<string, int>();
 
 	public static bool Initialised { get; private set; }
 
@@ -91,12 +76,11 @@ public static class Unibiller
 	}
 
 	/// <summary>
-	/// How many times the product has been bought: 0 unless a test has set it.
+	/// How many times the product has been bought: nothing is ever paid for here.
 	/// </summary>
 	public static int GetPurchaseCount(string productId)
 	{
-		int count;
-		return productId != null && purchaseCounts.TryGetValue(productId, out count) ? count : 0;
+		return 0;
 	}
 
 	/// <summary>
@@ -134,18 +118,5 @@ public static class Unibiller
 	{
 		Debug.Log("Unibill: restore transactions requested; nothing to restore");
 		onTransactionsRestored?.Invoke(true);
-	}
-
-	/// <summary>
-	/// For tests only: sets how many times a product counts as bought.
-	/// </summary>
-	public static void SetPurchaseCountForTest(string productId, int count)
-	{
-		if (productId == null)
-		{
-			return;
-		}
-		GetPurchasableItemById(productId);
-		purchaseCounts[productId] = count;
 	}
 }

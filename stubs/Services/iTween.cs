@@ -98,11 +98,6 @@ public class iTween : MonoBehaviour
 		Launch(target, args, Kind.Move, method);
 	}
 
-	public static void MoveTo(GameObject target, Vector3 position, float time)
-	{
-		MoveTo(target, Hash("position", position, "time", time));
-	}
-
 	/// <summary>
 	/// Rotates to the euler angles "rotation" (a Vector3 or a Transform's angles); "islocal" uses
 	/// local angles.
@@ -112,11 +107,6 @@ public class iTween : MonoBehaviour
 		Launch(target, CleanArgs(args), Kind.Rotate, Method.RotateTo);
 	}
 
-	public static void RotateTo(GameObject target, Vector3 rotation, float time)
-	{
-		RotateTo(target, Hash("rotation", rotation, "time", time));
-	}
-
 	/// <summary>
 	/// Rotates by "amount" (a Vector3) or "x", "y", "z", all in whole turns (1 = 360 degrees), in
 	/// "space" (Space.Self unless given).
@@ -124,11 +114,6 @@ public class iTween : MonoBehaviour
 	public static void RotateBy(GameObject target, Hashtable args)
 	{
 		Launch(target, CleanArgs(args), Kind.Rotate, Method.RotateBy);
-	}
-
-	public static void RotateBy(GameObject target, Vector3 amount, float time)
-	{
-		RotateBy(target, Hash("amount", amount, "time", time));
 	}
 
 	/// <summary>

@@ -11,17 +11,11 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
 		RGB24 = 3,
 		RGBA32 = 4,
 		ARGB32 = 5,
 		RGB565 = 7,
-		R16 = 9,
 		DXT1 = 10,
-		DXT5 = 12,
-		RGBA4444 = 13,
-		BGRA32 = 14,
 		RHalf = 15,
 		RGHalf = 16,
 		RGBAHalf = 17,
@@ -29,14 +23,9 @@ namespace UnityEngine
 		RGFloat = 19,
 		RGBAFloat = 20,
 		PVRTC_RGB2 = 30,
-		PVRTC_RGBA2 = 31,
 		PVRTC_RGB4 = 32,
-		PVRTC_RGBA4 = 33,
 		ETC_RGB4 = 34,
 		ETC2_RGB = 45,
-		ETC2_RGBA8 = 47,
-		RG16 = 62,
-		R8 = 63,
 	}
 
 	public enum TextureWrapMode
@@ -47,41 +36,22 @@ namespace UnityEngine
 		MirrorOnce = 3,
 	}
 
-	public enum FilterMode
-	{
-		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2,
-	}
-
 	public enum MeshTopology
 	{
 		Triangles = 0,
 		Quads = 2,
 		Lines = 3,
-		LineStrip = 4,
-		Points = 5,
 	}
 
 	public enum FontStyle
 	{
-		Normal = 0,
 		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3,
 	}
 
 	public enum TextAnchor
 	{
-		UpperLeft = 0,
 		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
 		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8,
 	}
 
 	public enum HorizontalWrapMode
@@ -92,7 +62,6 @@ namespace UnityEngine
 
 	public enum VerticalWrapMode
 	{
-		Truncate = 0,
 		Overflow = 1,
 	}
 
@@ -105,13 +74,7 @@ namespace UnityEngine
 		public virtual int height { get { return m_Height; } }
 
 		public TextureWrapMode wrapMode { get; set; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public int anisoLevel { get; set; } = 1;
-
-		public Vector2 texelSize
-		{
-			get { return new Vector2(m_Width > 0 ? 1f / m_Width : 0f, m_Height > 0 ? 1f / m_Height : 0f); }
-		}
 	}
 
 	public class Texture2D : Texture
@@ -142,15 +105,6 @@ namespace UnityEngine
 				m_Pixels[i] = blank;
 			}
 		}
-
-		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
-			: this(width, height, textureFormat, mipChain)
-		{
-		}
-
-		public TextureFormat format { get { return m_Format; } }
-		public int mipmapCount { get { return m_MipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(m_Width, m_Height)), 2)) : 1; } }
-		public bool isReadable { get { return true; } }
 
 		// 8-bit formats keep 8 bits a channel; RGB24 has no alpha (it reads as 1).
 		Color Quantize(Color c)
@@ -230,43 +184,9 @@ namespace UnityEngine
 			return m_Pixels[WrapCoord(y, m_Height) * m_Width + WrapCoord(x, m_Width)];
 		}
 
-		public Color GetPixelBilinear(float u, float v)
-		{
-			if (m_Pixels.Length == 0)
-			{
-				return Color.clear;
-			}
-			float fx = u * m_Width - 0.5f;
-			float fy = v * m_Height - 0.5f;
-			int x0 = (int)Math.Floor(fx);
-			int y0 = (int)Math.Floor(fy);
-			float tx = fx - x0;
-			float ty = fy - y0;
-			Color c00 = GetPixel(x0, y0);
-			Color c10 = GetPixel(x0 + 1, y0);
-			Color c01 = GetPixel(x0, y0 + 1);
-			Color c11 = GetPixel(x0 + 1, y0 + 1);
-			return Color.LerpUnclamped(Color.LerpUnclamped(c00, c10, tx), Color.LerpUnclamped(c01, c11, tx), ty);
-		}
-
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
-			{
-				// Unity ignores writes outside the texture.
-				return;
-			}
-			m_Pixels[y * m_Width + x] = Quantize(color);
-		}
-
 		public Color[] GetPixels()
 		{
 			return (Color[])m_Pixels.Clone();
-		}
-
-		public Color[] GetPixels(int miplevel)
-		{
-			return GetPixels();
 		}
 
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
@@ -285,19 +205,9 @@ namespace UnityEngine
 			return block;
 		}
 
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight, int miplevel)
-		{
-			return GetPixels(x, y, blockWidth, blockHeight);
-		}
-
 		public void SetPixels(Color[] colors)
 		{
 			SetPixels(0, 0, m_Width, m_Height, colors);
-		}
-
-		public void SetPixels(Color[] colors, int miplevel)
-		{
-			SetPixels(colors);
 		}
 
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
@@ -328,48 +238,8 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel)
-		{
-			SetPixels(x, y, blockWidth, blockHeight, colors);
-		}
-
-		public Color32[] GetPixels32()
-		{
-			Color32[] result = new Color32[m_Pixels.Length];
-			for (int i = 0; i < m_Pixels.Length; i++)
-			{
-				result[i] = m_Pixels[i];
-			}
-			return result;
-		}
-
-		public void SetPixels32(Color32[] colors)
-		{
-			if (colors == null)
-			{
-				throw new ArgumentNullException("colors");
-			}
-			if (colors.Length < m_Pixels.Length)
-			{
-				Debug.LogError("SetPixels32: size mismatch (" + colors.Length + " colours for " + m_Width + "x" + m_Height + ")");
-				return;
-			}
-			for (int i = 0; i < m_Pixels.Length; i++)
-			{
-				m_Pixels[i] = Quantize(colors[i]);
-			}
-		}
-
 		// Uploads to the graphics card in Unity; with no renderer the pixels are already where they are read from.
 		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
 		{
 		}
 
@@ -377,11 +247,6 @@ namespace UnityEngine
 		public bool Resize(int width, int height)
 		{
 			return Reinitialize(width, height);
-		}
-
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-		{
-			return Reinitialize(width, height, format, hasMipMap);
 		}
 
 		public bool Reinitialize(int width, int height)
@@ -517,21 +382,6 @@ namespace UnityEngine
 				return stream.ToArray();
 			}
 		}
-
-		public static Texture2D whiteTexture
-		{
-			get
-			{
-				Texture2D t = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-				Color[] c = new Color[16];
-				for (int i = 0; i < c.Length; i++)
-				{
-					c[i] = Color.white;
-				}
-				t.SetPixels(c);
-				return t;
-			}
-		}
 	}
 
 	public sealed class Sprite : Object
@@ -551,17 +401,7 @@ namespace UnityEngine
 			return Create(texture, rect, pivot, 100f, 0u, Vector4.zero);
 		}
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-		{
-			return Create(texture, rect, pivot, pixelsPerUnit, 0u, Vector4.zero);
-		}
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude)
-		{
-			return Create(texture, rect, pivot, pixelsPerUnit, extrude, Vector4.zero);
-		}
-
-		// pivot is given as a fraction of the rect; sprite.pivot reports it in pixels, as Unity does.
+		// pivot is given as a fraction of the rect; the sprite keeps it in pixels, as Unity does.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, Vector4 border)
 		{
 			if (texture == null)
@@ -589,21 +429,6 @@ namespace UnityEngine
 
 		public Texture2D texture { get { return m_Texture; } }
 		public Rect rect { get { return m_Rect; } }
-		public Rect textureRect { get { return m_Rect; } }
-		public Vector2 pivot { get { return m_Pivot; } }
-		public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
-		public Vector4 border { get { return m_Border; } }
-		public bool packed { get { return false; } }
-
-		public Bounds bounds
-		{
-			get
-			{
-				Vector2 size = new Vector2(m_Rect.width, m_Rect.height) / m_PixelsPerUnit;
-				Vector2 center = (new Vector2(m_Rect.width * 0.5f, m_Rect.height * 0.5f) - m_Pivot) / m_PixelsPerUnit;
-				return new Bounds(new Vector3(center.x, center.y, 0f), new Vector3(size.x, size.y, 0f));
-			}
-		}
 	}
 
 	public sealed class Mesh : Object
@@ -646,8 +471,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public int vertexCount { get { return m_Vertices.Length; } }
-
 		public int subMeshCount
 		{
 			get { return m_Indices.Count; }
@@ -668,12 +491,6 @@ namespace UnityEngine
 					m_Topologies.Add(MeshTopology.Triangles);
 				}
 			}
-		}
-
-		public Bounds bounds
-		{
-			get { return m_Bounds; }
-			set { m_Bounds = value; }
 		}
 
 		// Unity's getters and setters copy the arrays.
@@ -723,12 +540,6 @@ namespace UnityEngine
 			return (T[])value.Clone();
 		}
 
-		public Vector3[] normals
-		{
-			get { return (Vector3[])m_Normals.Clone(); }
-			set { m_Normals = CheckedChannel(value, "normals") ?? m_Normals; }
-		}
-
 		public Vector4[] tangents
 		{
 			get { return (Vector4[])m_Tangents.Clone(); }
@@ -745,69 +556,6 @@ namespace UnityEngine
 		{
 			get { return (Vector2[])m_UV2.Clone(); }
 			set { m_UV2 = CheckedChannel(value, "uv2") ?? m_UV2; }
-		}
-
-		public Color[] colors
-		{
-			get { return (Color[])m_Colors.Clone(); }
-			set { m_Colors = CheckedChannel(value, "colors") ?? m_Colors; }
-		}
-
-		// All triangle sub-meshes' indices, one after another.
-		public int[] triangles
-		{
-			get
-			{
-				List<int> all = new List<int>();
-				for (int i = 0; i < m_Indices.Count; i++)
-				{
-					if (m_Topologies[i] == MeshTopology.Triangles)
-					{
-						all.AddRange(m_Indices[i]);
-					}
-				}
-				return all.ToArray();
-			}
-			set
-			{
-				subMeshCount = 1;
-				SetIndices(value, MeshTopology.Triangles, 0);
-			}
-		}
-
-		public int[] GetTriangles(int submesh)
-		{
-			if (submesh < 0 || submesh >= m_Indices.Count)
-			{
-				Debug.LogError("Failed getting triangles. Submesh index is out of bounds.");
-				return new int[0];
-			}
-			return m_Topologies[submesh] == MeshTopology.Triangles ? (int[])m_Indices[submesh].Clone() : new int[0];
-		}
-
-		public void SetTriangles(int[] triangles, int submesh)
-		{
-			SetIndices(triangles, MeshTopology.Triangles, submesh);
-		}
-
-		public int[] GetIndices(int submesh)
-		{
-			if (submesh < 0 || submesh >= m_Indices.Count)
-			{
-				Debug.LogError("Failed getting indices. Submesh index is out of bounds.");
-				return new int[0];
-			}
-			return (int[])m_Indices[submesh].Clone();
-		}
-
-		public MeshTopology GetTopology(int submesh)
-		{
-			if (submesh < 0 || submesh >= m_Topologies.Count)
-			{
-				Debug.LogError("Failed getting topology. Submesh index is out of bounds.");
-				return MeshTopology.Triangles;
-			}
-			return m_Topologies[submesh];
 		}
 
 		public void SetIndices(int[] indices, MeshTopology topology, int submesh)
@@ -851,24 +599,6 @@ namespace UnityEngine
 			{
 				RecalculateBounds();
 			}
-		}
-
-		public void Clear()
-		{
-			Clear(true);
-		}
-
-		public void Clear(bool keepVertexLayout)
-		{
-			m_Vertices = new Vector3[0];
-			m_Normals = new Vector3[0];
-			m_Tangents = new Vector4[0];
-			m_UV = new Vector2[0];
-			m_UV2 = new Vector2[0];
-			m_Colors = new Color[0];
-			m_Indices.Clear();
-			m_Topologies.Clear();
-			m_Bounds = new Bounds();
 		}
 
 		public void RecalculateBounds()
@@ -928,25 +658,11 @@ namespace UnityEngine
 			sums[b] += n;
 			sums[c] += n;
 		}
-
-		public void MarkDynamic()
-		{
-		}
-
-		public void UploadMeshData(bool markNoLongerReadable)
-		{
-		}
 	}
 
 	public sealed class MeshFilter : Component
 	{
 		Mesh m_SharedMesh;
-
-		public Mesh sharedMesh
-		{
-			get { return m_SharedMesh; }
-			set { m_SharedMesh = value; }
-		}
 
 		// As in Unity, the first read gives this filter its own copy of a shared mesh, so editing it changes no other object.
 		public Mesh mesh
@@ -977,17 +693,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		bool m_Enabled = true;
 		Material[] m_SharedMaterials = new Material[0];
-
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { m_Enabled = value; }
-		}
-
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
 
 		public Material sharedMaterial
 		{
@@ -1059,11 +765,6 @@ namespace UnityEngine
 				sharedMaterials = value;
 			}
 		}
-
-		public bool isVisible
-		{
-			get { return false; }
-		}
 	}
 
 	public class MeshRenderer : Renderer
@@ -1074,8 +775,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class Material : Object
@@ -1118,12 +817,6 @@ namespace UnityEngine
 			return instance;
 		}
 
-		public Shader shader
-		{
-			get { return m_Shader; }
-			set { m_Shader = value; }
-		}
-
 		public int renderQueue { get; set; } = -1;
 
 		public Color color
@@ -1136,23 +829,6 @@ namespace UnityEngine
 		{
 			get { return GetTexture("_MainTex"); }
 			set { SetTexture("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureOffset
-		{
-			get { return GetTextureOffset("_MainTex"); }
-			set { SetTextureOffset("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureScale
-		{
-			get { return GetTextureScale("_MainTex"); }
-			set { SetTextureScale("_MainTex", value); }
-		}
-
-		public bool HasProperty(string name)
-		{
-			return m_Colors.ContainsKey(name) || m_Textures.ContainsKey(name) || m_Floats.ContainsKey(name) || m_Vectors.ContainsKey(name);
 		}
 
 		public void SetColor(string name, Color value) { m_Colors[name] = value; }
@@ -1170,67 +846,6 @@ namespace UnityEngine
 		{
 			Texture t;
 			return m_Textures.TryGetValue(name, out t) ? t : null;
-		}
-
-		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-
-		public float GetFloat(string name)
-		{
-			float f;
-			return m_Floats.TryGetValue(name, out f) ? f : 0f;
-		}
-
-		public void SetInt(string name, int value) { SetFloat(name, value); }
-		public int GetInt(string name) { return (int)GetFloat(name); }
-
-		public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
-
-		public Vector4 GetVector(string name)
-		{
-			Vector4 v;
-			return m_Vectors.TryGetValue(name, out v) ? v : Vector4.zero;
-		}
-
-		public void SetTextureOffset(string name, Vector2 value)
-		{
-			Vector4 st = GetTextureST(name);
-			m_Vectors[name + "_ST"] = new Vector4(st.x, st.y, value.x, value.y);
-		}
-
-		public Vector2 GetTextureOffset(string name)
-		{
-			Vector4 st = GetTextureST(name);
-			return new Vector2(st.z, st.w);
-		}
-
-		public void SetTextureScale(string name, Vector2 value)
-		{
-			Vector4 st = GetTextureST(name);
-			m_Vectors[name + "_ST"] = new Vector4(value.x, value.y, st.z, st.w);
-		}
-
-		public Vector2 GetTextureScale(string name)
-		{
-			Vector4 st = GetTextureST(name);
-			return new Vector2(st.x, st.y);
-		}
-
-		Vector4 GetTextureST(string name)
-		{
-			Vector4 st;
-			return m_Vectors.TryGetValue(name + "_ST", out st) ? st : new Vector4(1f, 1f, 0f, 0f);
-		}
-
-		public void CopyPropertiesFromMaterial(Material mat)
-		{
-			if (mat == null)
-			{
-				throw new ArgumentNullException("mat");
-			}
-			m_Colors = new Dictionary<string, Color>(mat.m_Colors);
-			m_Textures = new Dictionary<string, Texture>(mat.m_Textures);
-			m_Floats = new Dictionary<string, float>(mat.m_Floats);
-			m_Vectors = new Dictionary<string, Vector4>(mat.m_Vectors);
 		}
 	}
 
@@ -1278,26 +893,7 @@ namespace UnityEngine
 			dynamic = true;
 		}
 
-		public static Font CreateDynamicFontFromOSFont(string fontname, int size)
-		{
-			Font font = new Font(fontname);
-			font.m_FontSize = size;
-			return font;
-		}
-
-		public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size)
-		{
-			return CreateDynamicFontFromOSFont(fontnames != null && fontnames.Length > 0 ? fontnames[0] : string.Empty, size);
-		}
-
-		int m_FontSize;
-
-		public int fontSize { get { return m_FontSize; } }
 		public bool dynamic { get; private set; }
-		public Material material { get; set; }
-
-		// The height of a line at the font's size (or 16 for a dynamic font of size 0), as Text estimates it.
-		public int lineHeight { get { return (int)Math.Round((m_FontSize > 0 ? m_FontSize : 16) * 1.15); } }
 	}
 
 	public class TextAsset : Object
@@ -1305,54 +901,17 @@ namespace UnityEngine
 		readonly byte[] m_Bytes;
 		readonly string m_Text;
 
-		public TextAsset() : this(string.Empty)
-		{
-		}
-
 		public TextAsset(string text)
 		{
 			m_Text = text ?? string.Empty;
 			m_Bytes = Encoding.UTF8.GetBytes(m_Text);
 		}
 
-		public TextAsset(ReadOnlySpan<byte> bytes)
-		{
-			m_Bytes = bytes.ToArray();
-			m_Text = DecodeText(m_Bytes);
-		}
-
-		static string DecodeText(byte[] bytes)
-		{
-			if (bytes.Length >= 3 && bytes[0] == 0xEF && bytes[1] == 0xBB && bytes[2] == 0xBF)
-			{
-				return Encoding.UTF8.GetString(bytes, 3, bytes.Length - 3);
-			}
-			if (bytes.Length >= 2 && bytes[0] == 0xFF && bytes[1] == 0xFE)
-			{
-				return Encoding.Unicode.GetString(bytes, 2, bytes.Length - 2);
-			}
-			if (bytes.Length >= 2 && bytes[0] == 0xFE && bytes[1] == 0xFF)
-			{
-				return Encoding.BigEndianUnicode.GetString(bytes, 2, bytes.Length - 2);
-			}
-			return Encoding.UTF8.GetString(bytes);
-		}
-
 		public string text { get { return m_Text; } }
-
-		public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
-
-		public long dataSize { get { return m_Bytes.Length; } }
-
-		public override string ToString()
-		{
-			return m_Text;
-		}
 	}
 
 	// The look of the immediate-mode GUI; the game only keeps a reference to one.
 	public sealed class GUISkin : Object
 	{
-		public Font font { get; set; }
 	}
 }

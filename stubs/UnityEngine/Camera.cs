@@ -26,21 +26,6 @@ namespace UnityEngine
 			get { return (float)Screen.width / Screen.height; }
 		}
 
-		public Rect pixelRect
-		{
-			get { return new Rect(0f, 0f, Screen.width, Screen.height); }
-		}
-
-		public int pixelWidth
-		{
-			get { return Screen.width; }
-		}
-
-		public int pixelHeight
-		{
-			get { return Screen.height; }
-		}
-
 		float TanHalfFov
 		{
 			get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
@@ -70,11 +55,6 @@ namespace UnityEngine
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
 			return transform.position + transform.rotation * (ViewDirection(position.x, position.y) * position.z);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
 		}
 	}
 

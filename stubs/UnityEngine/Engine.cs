@@ -269,16 +269,6 @@ namespace UnityEngine
 			invokes.Add(new PendingInvoke { target = target, method = method, time = Time.time + delay });
 		}
 
-		internal static void CancelInvokes(MonoBehaviour target, string method)
-		{
-			invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return invokes.Any(i => i.target == (object)target && i.method == method);
-		}
-
 		static void RunInvokes()
 		{
 			foreach (PendingInvoke inv in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToArray())
@@ -375,7 +365,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool serialized = engineType || t.Assembly == typeof(Engine).Assembly
-						|| (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+						|| (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), false);
 					if (!serialized || f.IsInitOnly)
 						continue;
 					object value = f.GetValue(from);

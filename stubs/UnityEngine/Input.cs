@@ -12,15 +12,11 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Return = 13,
 		Escape = 27,
 		Space = 32,
 		B = 98
@@ -141,11 +137,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button)
 		{
 			return button == 0 && frameTouches.Length > 0 && frameTouches[0].phase == TouchPhase.Ended;
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && frameTouches.Length > 0;
 		}
 
 		public static bool GetKey(KeyCode key)

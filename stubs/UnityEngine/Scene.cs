@@ -22,11 +22,6 @@ namespace UnityEngine.SceneManagement
 			builders.Add(new KeyValuePair<string, Action>(name, builder));
 		}
 
-		public static int sceneCountInBuildSettings
-		{
-			get { return builders.Count; }
-		}
-
 		internal static void Reset()
 		{
 			builders.Clear();

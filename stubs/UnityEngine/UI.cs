@@ -11,9 +11,6 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
 	// The listeners added from code, called in the order they were added.
 	public abstract class UnityEventBase
@@ -29,35 +26,10 @@ namespace UnityEngine.Events
 			m_Calls.Add(call);
 		}
 
-		// Removes every registration of this listener (the same method on the same target).
-		protected void RemoveCall(Delegate call)
-		{
-			if (call == null)
-			{
-				return;
-			}
-			m_Calls.RemoveAll(c => c.Method == call.Method && Equals(c.Target, call.Target));
-		}
-
-		public void RemoveAllListeners()
-		{
-			m_Calls.Clear();
-		}
-
 		// A copy, so a listener may add or remove listeners while the event is being invoked.
 		protected Delegate[] Snapshot()
 		{
 			return m_Calls.ToArray();
-		}
-
-		internal int listenerCount
-		{
-			get { return m_Calls.Count; }
-		}
-
-		public int GetPersistentEventCount()
-		{
-			return 0;
 		}
 
 		// The component whose field holds this event. A component copied field by field (Object.Instantiate) starts out
@@ -90,7 +62,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { AddCall(call); }
-		public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
 		public void Invoke()
 		{
@@ -104,7 +75,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
 		public void Invoke(T0 arg0)
 		{
@@ -114,63 +84,21 @@ namespace UnityEngine.Events
 			}
 		}
 	}
-
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-
-		public void Invoke(T0 arg0, T1 arg1)
-		{
-			foreach (Delegate call in Snapshot())
-			{
-				((UnityAction<T0, T1>)call)(arg0, arg1);
-			}
-		}
-	}
 }
 
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler
-	{
-	}
-
-	public interface IPointerClickHandler : IEventSystemHandler
-	{
-		void OnPointerClick(PointerEventData eventData);
-	}
-
-	public interface ISubmitHandler : IEventSystemHandler
-	{
-		void OnSubmit(BaseEventData eventData);
-	}
-
 	public abstract class UIBehaviour : MonoBehaviour
 	{
 		public virtual bool IsActive()
 		{
 			return isActiveAndEnabled;
 		}
-
-		public bool IsDestroyed()
-		{
-			return this == null;
-		}
 	}
 
 	public class EventSystem : UIBehaviour
 	{
-		GameObject m_CurrentSelected;
-
 		public static EventSystem current { get; set; }
-
-		public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-
-		public void SetSelectedGameObject(GameObject selected)
-		{
-			m_CurrentSelected = selected;
-		}
 
 		void OnEnable()
 		{
@@ -189,35 +117,8 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public abstract class AbstractEventData
+	public class BaseEventData
 	{
-		protected bool m_Used;
-
-		public virtual bool used { get { return m_Used; } }
-		public virtual void Use() { m_Used = true; }
-		public virtual void Reset() { m_Used = false; }
-	}
-
-	public class BaseEventData : AbstractEventData
-	{
-		readonly EventSystem m_EventSystem;
-
-		public BaseEventData(EventSystem eventSystem)
-		{
-			m_EventSystem = eventSystem;
-		}
-
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-			set
-			{
-				if (m_EventSystem != null)
-				{
-					m_EventSystem.SetSelectedGameObject(value);
-				}
-			}
-		}
 	}
 
 	public class PointerEventData : BaseEventData
@@ -225,35 +126,14 @@ namespace UnityEngine.EventSystems
 		public enum InputButton
 		{
 			Left = 0,
-			Right = 1,
-			Middle = 2,
 		}
 
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-		{
-			button = InputButton.Left;
-			clickCount = 1;
-		}
-
-		public int pointerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public int clickCount { get; set; }
 		public InputButton button { get; set; }
-		public GameObject pointerPress { get; set; }
 	}
 }
 
 namespace UnityEngine
 {
-	public enum RenderMode
-	{
-		ScreenSpaceOverlay = 0,
-		ScreenSpaceCamera = 1,
-		WorldSpace = 2,
-	}
-
 	public interface ICanvasRaycastFilter
 	{
 		bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
@@ -262,59 +142,10 @@ namespace UnityEngine
 	[RequireComponent(typeof(RectTransform))]
 	public sealed class Canvas : Behaviour
 	{
-		float m_ScaleFactor = 1f;
-
-		public RenderMode renderMode { get; set; }
-		public Camera worldCamera { get; set; }
-		public int sortingOrder { get; set; }
-		public float referencePixelsPerUnit { get; set; } = 100f;
-
 		// The canvas covers the screen.
 		public Rect pixelRect
 		{
 			get { return new Rect(0f, 0f, Screen.width, Screen.height); }
-		}
-
-		public float scaleFactor
-		{
-			get { return m_ScaleFactor; }
-			set { m_ScaleFactor = value > 0f ? value : m_ScaleFactor; }
-		}
-
-		public bool isRootCanvas
-		{
-			get { return FindCanvasAbove(transform.parent) == null; }
-		}
-
-		public Canvas rootCanvas
-		{
-			get
-			{
-				Canvas root = this;
-				for (Canvas c = FindCanvasAbove(transform.parent); c != null; c = FindCanvasAbove(c.transform.parent))
-				{
-					root = c;
-				}
-				return root;
-			}
-		}
-
-		// The nearest Canvas on t or above it.
-		internal static Canvas FindCanvasAbove(Transform t)
-		{
-			for (; t != null; t = t.parent)
-			{
-				Canvas c = t.GetComponent<Canvas>();
-				if (c != null)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
-		public static void ForceUpdateCanvases()
-		{
 		}
 	}
 }
@@ -327,7 +158,6 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		Color m_Color = Color.white;
-		Material m_Material;
 
 		public virtual Color color
 		{
@@ -335,73 +165,20 @@ namespace UnityEngine.UI
 			set { m_Color = value; }
 		}
 
-		public bool raycastTarget { get; set; } = true;
-
 		public RectTransform rectTransform
 		{
 			get { return transform as RectTransform; }
 		}
-
-		public Canvas canvas
-		{
-			get { return Canvas.FindCanvasAbove(transform); }
-		}
-
-		public virtual Material material
-		{
-			get { return m_Material; }
-			set { m_Material = value; }
-		}
-
-		public virtual Texture mainTexture
-		{
-			get { return null; }
-		}
-
-		public virtual void SetAllDirty()
-		{
-		}
-
-		public virtual void SetNativeSize()
-		{
-		}
-
-		public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-		{
-		}
-
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-		{
-		}
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-		public bool maskable { get; set; } = true;
-	}
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public enum Type
 		{
-			Simple = 0,
 			Sliced = 1,
-			Tiled = 2,
-			Filled = 3,
-		}
-
-		public enum FillMethod
-		{
-			Horizontal = 0,
-			Vertical = 1,
-			Radial90 = 2,
-			Radial180 = 3,
-			Radial360 = 4,
 		}
 
 		Sprite m_Sprite;
-		Sprite m_OverrideSprite;
-		float m_FillAmount = 1f;
 
 		public Sprite sprite
 		{
@@ -409,86 +186,10 @@ namespace UnityEngine.UI
 			set { m_Sprite = value; }
 		}
 
-		// The sprite shown: the override when one is set, otherwise sprite.
-		public Sprite overrideSprite
-		{
-			get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
-			set { m_OverrideSprite = value; }
-		}
-
 		public Type type { get; set; }
-		public FillMethod fillMethod { get; set; }
-		public bool preserveAspect { get; set; }
-		public bool fillCenter { get; set; } = true;
-
-		public float fillAmount
-		{
-			get { return m_FillAmount; }
-			set { m_FillAmount = Mathf.Clamp01(value); }
-		}
-
-		public override Texture mainTexture
-		{
-			get
-			{
-				Sprite s = overrideSprite;
-				return s != null ? s.texture : null;
-			}
-		}
-
-		public bool hasBorder
-		{
-			get
-			{
-				Sprite s = overrideSprite;
-				return s != null && s.border.sqrMagnitude > 0f;
-			}
-		}
-
-		public float preferredWidth
-		{
-			get
-			{
-				Sprite s = overrideSprite;
-				return s != null ? s.rect.width : 0f;
-			}
-		}
-
-		public float preferredHeight
-		{
-			get
-			{
-				Sprite s = overrideSprite;
-				return s != null ? s.rect.height : 0f;
-			}
-		}
-
-		// Sizes the rect to the sprite's pixel size.
-		public override void SetNativeSize()
-		{
-			Sprite s = overrideSprite;
-			RectTransform rt = rectTransform;
-			if (s == null || rt == null)
-			{
-				return;
-			}
-			rt.anchorMax = rt.anchorMin;
-			rt.sizeDelta = new Vector2(s.rect.width, s.rect.height);
-		}
 	}
 
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture { get; set; }
-		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-
-		public override Texture mainTexture
-		{
-			get { return texture; }
-		}
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		// The estimate of the font's metrics: an average character is half the font size wide, a line 1.15 times it tall.
 		const float CharWidthFactor = 0.5f;
@@ -510,17 +211,8 @@ namespace UnityEngine.UI
 		public TextAnchor alignment { get; set; }
 		public HorizontalWrapMode horizontalOverflow { get; set; }
 		public VerticalWrapMode verticalOverflow { get; set; }
-		public bool resizeTextForBestFit { get; set; }
-		public int resizeTextMinSize { get; set; } = 10;
-		public int resizeTextMaxSize { get; set; } = 40;
 		public float lineSpacing { get; set; } = 1f;
 		public bool supportRichText { get; set; } = true;
-		public bool alignByGeometry { get; set; }
-
-		public override Texture mainTexture
-		{
-			get { return null; }
-		}
 
 		float CharWidth
 		{
@@ -618,7 +310,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public struct ColorBlock : IEquatable<ColorBlock>
+	public struct ColorBlock
 	{
 		public Color normalColor { get; set; }
 		public Color highlightedColor { get; set; }
@@ -643,36 +335,14 @@ namespace UnityEngine.UI
 				return c;
 			}
 		}
-
-		public bool Equals(ColorBlock other)
-		{
-			return normalColor == other.normalColor && highlightedColor == other.highlightedColor
-				&& pressedColor == other.pressedColor && selectedColor == other.selectedColor
-				&& disabledColor == other.disabledColor && colorMultiplier == other.colorMultiplier
-				&& fadeDuration == other.fadeDuration;
-		}
-
-		public override bool Equals(object obj) { return obj is ColorBlock && Equals((ColorBlock)obj); }
-		public override int GetHashCode() { return normalColor.GetHashCode() ^ pressedColor.GetHashCode(); }
-		public static bool operator ==(ColorBlock a, ColorBlock b) { return a.Equals(b); }
-		public static bool operator !=(ColorBlock a, ColorBlock b) { return !a.Equals(b); }
 	}
 
 	[RequireComponent(typeof(RectTransform))]
 	public class Selectable : UIBehaviour
 	{
-		public enum Transition
-		{
-			None = 0,
-			ColorTint = 1,
-			SpriteSwap = 2,
-			Animation = 3,
-		}
-
 		bool m_Interactable = true;
 		Graphic m_TargetGraphic;
 
-		public Transition transition { get; set; } = Transition.ColorTint;
 		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
 
 		public bool interactable
@@ -708,7 +378,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Button : Selectable
 	{
 		public class ButtonClickedEvent : UnityEvent
 		{
@@ -721,49 +391,16 @@ namespace UnityEngine.UI
 			get { return UnityEventBase.Own(ref m_OnClick, this); }
 			set { m_OnClick = value; }
 		}
-
-		// A click counts only on an active, interactable button, as in Unity.
-		void Press()
-		{
-			if (!IsActive() || !IsInteractable())
-			{
-				return;
-			}
-			onClick.Invoke();
-		}
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (eventData != null && eventData.button != PointerEventData.InputButton.Left)
-			{
-				return;
-			}
-			Press();
-		}
-
-		public virtual void OnSubmit(BaseEventData eventData)
-		{
-			Press();
-		}
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Toggle : Selectable
 	{
-		public enum ToggleTransition
-		{
-			None = 0,
-			Fade = 1,
-		}
-
 		public class ToggleEvent : UnityEvent<bool>
 		{
 		}
 
 		bool m_IsOn;
 		ToggleEvent m_OnValueChanged;
-
-		public Graphic graphic { get; set; }
-		public ToggleTransition toggleTransition { get; set; } = ToggleTransition.Fade;
 
 		public ToggleEvent onValueChanged
 		{
@@ -775,11 +412,6 @@ namespace UnityEngine.UI
 		{
 			get { return m_IsOn; }
 			set { Set(value, true); }
-		}
-
-		public void SetIsOnWithoutNotify(bool value)
-		{
-			Set(value, false);
 		}
 
 		void Set(bool value, bool sendCallback)
@@ -812,23 +444,10 @@ namespace UnityEngine.UI
 			}
 			InternalToggle();
 		}
-
-		public virtual void OnSubmit(BaseEventData eventData)
-		{
-			InternalToggle();
-		}
 	}
 
 	public class Slider : Selectable
 	{
-		public enum Direction
-		{
-			LeftToRight = 0,
-			RightToLeft = 1,
-			BottomToTop = 2,
-			TopToBottom = 3,
-		}
-
 		public class SliderEvent : UnityEvent<float>
 		{
 		}
@@ -839,8 +458,6 @@ namespace UnityEngine.UI
 		float m_Value;
 		SliderEvent m_OnValueChanged;
 
-		public Direction direction { get; set; }
-		public RectTransform fillRect { get; set; }
 		public RectTransform handleRect { get; set; }
 
 		public SliderEvent onValueChanged
@@ -897,24 +514,6 @@ namespace UnityEngine.UI
 			set { Set(value, true); }
 		}
 
-		public float normalizedValue
-		{
-			get
-			{
-				if (Mathf.Approximately(m_MinValue, m_MaxValue))
-				{
-					return 0f;
-				}
-				return Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
-			}
-			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-		}
-
-		public void SetValueWithoutNotify(float input)
-		{
-			Set(input, false);
-		}
-
 		float ClampValue(float input)
 		{
 			float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
@@ -943,19 +542,6 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : UIBehaviour
 	{
-		public enum MovementType
-		{
-			Unrestricted = 0,
-			Elastic = 1,
-			Clamped = 2,
-		}
-
 		public RectTransform content { get; set; }
-		public RectTransform viewport { get; set; }
-		public bool horizontal { get; set; } = true;
-		public bool vertical { get; set; } = true;
-		public MovementType movementType { get; set; } = MovementType.Elastic;
-		public bool inertia { get; set; } = true;
-		public float scrollSensitivity { get; set; } = 1f;
 	}
 }
