@@ -80,7 +80,7 @@ public class SolveCube : Cube, MessageBoxButtonListener {
 		CurrentMove = AtMin() ? 0 : CurrentMove - 1;
 		CurrentStep--;
 		
-		// Blocks further steps until Update sees the cube Ready again and refreshes the texts.
+		// Blocks further steps until Update sees the cube Normal again and refreshes the texts.
 		Rotating = true;
 		
 	}
