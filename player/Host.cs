@@ -23,6 +23,7 @@ public static class Host
 	{
 		Engine.Reset();
 		ResetStatics();
+		touching = false;
 		Placeholders.Register();
 		Scenes.Register();
 		Engine.SetScreen(ScreenWidth, ScreenHeight, 320f);
@@ -75,28 +76,80 @@ public static class Host
 	/// <summary>Puts a finger down at a screen point, drags it to another over some frames and lifts it.</summary>
 	public static void Drag(Vector2 from, Vector2 to, int frames = 20, int finger = 0)
 	{
-		Input.SetTouch(finger, from);
+		Touch(finger, from);
 		Frames(2);
 		for (int i = 1; i <= frames; i++)
 		{
-			Input.SetTouch(finger, Vector2.Lerp(from, to, (float)i / frames));
+			Touch(finger, Vector2.Lerp(from, to, (float)i / frames));
 			Frames(1);
 		}
-		Input.ReleaseTouch(finger);
+		Release(finger);
 		Frames(2);
 	}
 
+	// The slider that the first finger went down on follows that finger until it is lifted, as with
+	// Unity's event system: its value goes from minValue at its left end to maxValue at its right.
+	static Slider slider;
+	static bool touching;
+
+	/// <summary>Puts a finger down at a screen point, or moves it there.</summary>
+	public static void Touch(int finger, Vector2 point)
+	{
+		if (finger == 0 && !touching)
+			slider = UIControls<Slider>().FirstOrDefault(s => s.interactable && !BehindMessageBox(s.transform) && ScreenRect((RectTransform)s.transform).Contains(point));
+		if (finger == 0)
+			touching = true;
+		if (finger == 0 && slider != null)
+		{
+			Rect rect = ScreenRect((RectTransform)slider.transform);
+			Handle(() => slider.value = Mathf.Lerp(slider.minValue, slider.maxValue, (point.x - rect.x) / rect.width));
+		}
+		Input.SetTouch(finger, point);
+	}
+
+	public static void Release(int finger)
+	{
+		if (finger == 0)
+			touching = false;
+		Input.ReleaseTouch(finger);
+	}
+
+	// The canvas covers the screen with its centre at the world's origin.
+	static Rect ScreenRect(RectTransform t)
+	{
+		Rect r = t.rect;
+		return new Rect(t.position.x + r.x + Screen.width / 2f, t.position.y + r.y + Screen.height / 2f, r.width, r.height);
+	}
+
+	// An exception in a UI handler is logged and the frames go on, as in Unity.
+	static void Handle(Action handler)
+	{
+		try
+		{
+			handler();
+		}
+		catch (Exception e)
+		{
+			Engine.Exceptions.Add(e);
+			Debug.LogException(e);
+		}
+	}
+
 	/// <summary>Taps an active object by name: a 3D button with a touch at its screen point, a UI
-	/// button (found by its name or its label) through its onClick, as the event system does.</summary>
+	/// button (found by its name or its label) through its onClick and a toggle through its
+	/// OnPointerClick, as the event system does.</summary>
 	public static bool Tap(string name)
 	{
-		Button button = UIButtons().FirstOrDefault(b => b.name == name)
-			?? UIButtons().FirstOrDefault(b => b.GetComponentsInChildren<Text>().Any(t => t.text == name));
-		if (button != null)
+		Selectable control = UIControls<Selectable>().FirstOrDefault(b => (b is Button || b is Toggle) && b.name == name)
+			?? UIControls<Button>().FirstOrDefault(b => b.GetComponentsInChildren<Text>().Any(t => t.text == name));
+		if (control != null)
 		{
-			if (!button.interactable || UnityEngine.Object.FindObjectOfType<EventSystem>() == null || BehindMessageBox(button.transform))
+			if (!control.interactable || UnityEngine.Object.FindObjectOfType<EventSystem>() == null || BehindMessageBox(control.transform))
 				return false;
-			button.onClick.Invoke();
+			if (control is Toggle)
+				Handle(() => ((Toggle)control).OnPointerClick(null));
+			else
+				Handle(((Button)control).onClick.Invoke);
 			Frames(1);
 			return true;
 		}
@@ -104,9 +157,9 @@ public static class Host
 		if (target == null || Camera.main == null)
 			return false;
 		Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
-		Input.SetTouch(0, new Vector2(point.x, point.y));
+		Touch(0, new Vector2(point.x, point.y));
 		Frames(2);
-		Input.ReleaseTouch(0);
+		Release(0);
 		Frames(2);
 		return true;
 	}
@@ -118,9 +171,9 @@ public static class Host
 		return box != null && box.IsVisible && !box.HasButton(button.GetComponent<Button>());
 	}
 
-	static IEnumerable<Button> UIButtons()
+	static IEnumerable<T> UIControls<T>() where T : Selectable
 	{
-		return UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.isActiveAndEnabled);
+		return UnityEngine.Object.FindObjectsOfType<T>().Where(b => b.isActiveAndEnabled);
 	}
 
 	/// <summary>What a player would see: the scene, the texts, the open message box and the cube.</summary>
@@ -161,11 +214,11 @@ public static class Host
 		case "touch":
 			if (w.Length > 3)
 				finger = (int)num(3);
-			Input.SetTouch(finger, new Vector2(num(1), num(2)));
+			Touch(finger, new Vector2(num(1), num(2)));
 			Frames(1);
 			return "";
 		case "release":
-			Input.ReleaseTouch(w.Length > 1 ? (int)num(1) : 0);
+			Release(w.Length > 1 ? (int)num(1) : 0);
 			Frames(1);
 			return "";
 		case "drag":

@@ -51,10 +51,10 @@ public class SkinChooserTests : GameTest
 	{
 		Open();
 		Assert.Equal("Inspection Time: 10s", Find<SkinChooserMenu>().InspectionTimeText.text);
-		Find<Slider>().value = 5f;
+		// The handle of 0..15 s at 10 s, dragged to the left.
+		Host.Drag(new Vector2(585f, 1092f), new Vector2(470f, 1092f));
 		Assert.Equal("Inspection Time: 5s", Find<SkinChooserMenu>().InspectionTimeText.text);
-		Find<Toggle>().OnPointerClick(null);
-		Host.Frames(1);
+		Tap("TimerToggle");
 		Assert.Equal("false", Setting("Timer"));
 		Assert.Equal("5", Setting("InspectionTime"));
 		Assert.Null(GameObject.Find("TimerSlider"));
@@ -66,6 +66,9 @@ public class SkinChooserTests : GameTest
 		Assert.False(Find<Toggle>().isOn);
 		Assert.Null(GameObject.Find("TimerSlider"));
 		Assert.Equal("Free Play", Find<SkinChooserMenu>().InspectionTimeText.text);
+		Tap("TimerToggle");
+		Assert.Equal("Inspection Time: 5s", Find<SkinChooserMenu>().InspectionTimeText.text);
+		Assert.Equal("true", Setting("Timer"));
 	}
 
 	[Fact]
@@ -162,9 +165,14 @@ public class SkinChooserTests : GameTest
 	[Fact]
 	public void HomeSavesTheChoicesAndReturnsToTheMainMenu()
 	{
+		// A corrupt save fails the size button's handler: that is logged and the game goes on.
+		File.WriteAllText(Path.Combine(DataPath, "twoclassic.json"), "{");
 		Open();
 		Tap("Size2Button");
-		Find<Slider>().value = 15f;
+		Assert.IsType<System.NullReferenceException>(Assert.Single(Engine.Exceptions));
+		Engine.Exceptions.Clear();
+		// The slider follows the finger past its right end.
+		Host.Drag(new Vector2(585f, 1092f), new Vector2(720f, 1092f));
 		Tap("HomeButton");
 		Assert.Equal("MainMenu", Scene);
 		Assert.Equal("two", Setting("TitleSize"));

@@ -677,6 +677,11 @@ namespace UnityEngine
 			set { m_Height = value - m_YMin; }
 		}
 
+		public bool Contains(Vector2 point)
+		{
+			return point.x >= x && point.x < xMax && point.y >= y && point.y < yMax;
+		}
+
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
