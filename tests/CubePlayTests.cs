@@ -273,8 +273,8 @@ public class CubePlayTests : GameTest
 	[Fact]
 	public void HomeSavesThePlayedCubeAndTheNextVisitResumesIt()
 	{
-		// A cube still shuffling is dropped: the next visit starts a new one.
-		Play();
+		// A cube still shuffling is dropped: the next visit starts a new one. The inspection is the default.
+		Play(inspection: 10);
 		Host.Frames(30);
 		Tap("HomeBtn");
 		Host.Frames(1);
@@ -298,6 +298,16 @@ public class CubePlayTests : GameTest
 		Assert.Equal(layout, Layout());
 		Assert.Equal(time, Shown("TimerTxt"));
 		Assert.Equal("Moves: 1", Shown("MoveCount"));
+
+		// The resumed cube's further turns are saved by Home and when the game is sent to the background.
+		DragOnCube(LeftFaceTopRow, Vector3.back);
+		Tap("HomeBtn");
+		Host.Frames(1);
+		Assert.Contains("\"Moves\":\"2\"", File.ReadAllText(SavePath()));
+		Visit();
+		DragOnCube(LeftFaceTopRow, Vector3.back);
+		Engine.Pause(true);
+		Assert.Contains("\"Moves\":\"3\"", File.ReadAllText(SavePath()));
 	}
 
 	[Fact]
@@ -348,7 +358,7 @@ public class CubePlayTests : GameTest
 	[Fact]
 	public void OldVersionSavesAreImportedOnTheFirstLaunchAfterTheUpdate()
 	{
-		// Version 2.0: the settings and one 3x3 cube; version 2.1: a cube per size and the settings.
+		// Version 2.0: the settings (the default 10 s) and one 3x3 cube; version 2.1: a cube per size and the settings.
 		Hashtable cube = OldCube(CubeSize.Three, "", "65.5", "7");
 		Hashtable cubeState = new Hashtable { { "timerEnabled", "true" }, { "time", cube["Time"] }, { "moves", cube["Moves"] },
 			{ "cubetts", cube["Cubettes"] }, { "indicies", cube["Indicies"] } };
@@ -359,7 +369,7 @@ public class CubePlayTests : GameTest
 		gameState["InspectionTime"] = "12";
 		gameState["TitleSize"] = "2x2";
 		File.Delete(SavePath("settings.json"));
-		File.WriteAllText(SavePath("Renmeto_Cube_Settings.txt"), "{\"TimerEnabled\":\"1\",\"InspectionTime\":\"15\"}");
+		File.WriteAllText(SavePath("Renmeto_Cube_Settings.txt"), "{\"TimerEnabled\":\"1\",\"InspectionTime\":\"10\"}");
 		File.WriteAllText(SavePath("cubeState.json"), AmazonCommon.MiniJSON.jsonEncode(cubeState));
 		File.WriteAllText(SavePath("gameState.json"), AmazonCommon.MiniJSON.jsonEncode(gameState));
 

@@ -13,7 +13,9 @@ public static partial class Scenes
 		cam.gameObject.AddComponent<CameraMove>();
 		Background();
 
-		Add<Cube>("Cube");
+		// 0, a cube with no inspection left: a resumed cube keeps it and is saved again (CubeManager.SaveCube
+		// skips a cube whose InspectionTime equals the setting); Cube.Start gives a new cube the setting.
+		Add<Cube>("Cube").InspectionTime = 0;
 
 		Canvas canvas = Canvas("Canvas");
 		GameGUI gui = Add<GameGUI>("GameGUI");

@@ -22,7 +22,9 @@ public static partial class Scenes
 		menu.MoreFunNotification = Obj("MoreFunNotification", menu.MoreFunBtn.transform);
 
 		GameObject cube = Obj("MenuCube");
-		cube.AddComponent<DemoCube>();
+		// The old-save import saves through this cube, and CubeManager.SaveCube skips a cube whose
+		// InspectionTime equals the setting: 0 is a cube with no inspection left.
+		cube.AddComponent<DemoCube>().InspectionTime = 0;
 		MenuCube menuCube = cube.AddComponent<MenuCube>();
 		menuCube.Path = new List<Transform>();
 		for (int i = 0; i < 3; i++)
