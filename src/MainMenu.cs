@@ -30,11 +30,11 @@ public class MainMenu : MonoBehaviour {
 
 		PlayerPrefs.SetString("PreviousLevel", SceneManager.GetActiveScene().name);
 
-		// On the launch menu of a later launch, the MoreFun screen is shown first; its Exit
-		// returns here, and then the buttons get their handlers.
+		// On the launch menu of a later launch, the MoreFun screen is shown first once its interval
+		// has passed; its Exit returns here, and then the buttons get their handlers.
 		if (RenmetoSceneManager.IsLaunchMenu)
 		{
-			if (!MoreFunSceneManager.isFirstLaunch())
+			if (MoreFunSceneManager.shouldMoreFunBeDisplayed())
 			{
 				MoreFunSceneManager.showMoreFunScene();
 				return; 
@@ -146,16 +146,16 @@ public class MainMenu : MonoBehaviour {
 		switch (CubeManager.Size)
 		{
 			case (CubeSize.Two):
-				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID_2X2");
+				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("LEADERBOARD_ID_2X2");
 				break;
 			case (CubeSize.Three):
-				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID_3X3");
+				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("LEADERBOARD_ID_3X3");
 				break;
 			case (CubeSize.Four):
-				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID_4X4");
+				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("LEADERBOARD_ID_4X4");
 				break;
 			case (CubeSize.Five):
-				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("YOUR_LEADERBOARD_ID_5X5");
+				((PlayGamesPlatform) Social.Active).ShowLeaderboardUI("LEADERBOARD_ID_5X5");
 				break;
 			default:
 				Debug.LogWarning("Tried submitting a score for a non-existant cube size!");

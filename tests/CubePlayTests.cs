@@ -240,10 +240,8 @@ public class CubePlayTests : GameTest
 	[Fact]
 	public void SolvingTheCubeShowsTheWinViewAndDeletesItsSave()
 	{
-		// The menu's demo cube is solved at launch: its state saved as the 3x3 classic cube (SaveCube skips
-		// a cube whose inspection time equals the setting; the demo cube keeps 10).
+		// The menu's demo cube is solved at launch: its state saved as the 3x3 classic cube.
 		Launch();
-		CubeManager.InspectionTime = 2;
 		CubeManager.SaveCube();
 		Visit();
 		Assert.False(Cube.IsShuffling || Cube.IsInspecting);
@@ -268,6 +266,15 @@ public class CubePlayTests : GameTest
 		Tap("WinFG");
 		Host.Frames(1);
 		Assert.Equal("MainMenu", Scene);
+
+		// The menu's leaderboard button shows the board that the score went to.
+		Host.Frames(200);
+		StringWriter log = new StringWriter();
+		TextWriter output = System.Console.Out;
+		System.Console.SetOut(log);
+		Tap("LeaderboardBtn");
+		System.Console.SetOut(output);
+		Assert.Matches("ShowLeaderboardUI \"LEADERBOARD_ID_3X3\" \\(\\d+\\)", log.ToString());
 	}
 
 	[Fact]

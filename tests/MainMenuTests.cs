@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -6,12 +7,27 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void TheDemoCubeFliesInAndPlaysThenTheButtonsOpenTheirScreens()
 	{
+		// Offline: the leaderboard button that MainMenu hides stays hidden after the intro.
+		Environment.SetEnvironmentVariable(GooglePlayGames.PlayGamesPlatform.OfflineVariable, "1");
+		try
+		{
+			VisitEachScreen();
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable(GooglePlayGames.PlayGamesPlatform.OfflineVariable, null);
+		}
+	}
+
+	void VisitEachScreen()
+	{
 		Launch(frames: 100);
 		Assert.Equal(DemoCube.DemoState.Intro, Find<DemoCube>().demoState);
 		Assert.Null(GameObject.Find("PlayBtn"));
 		Host.Frames(200);
 		Assert.NotEqual(DemoCube.DemoState.Intro, Find<DemoCube>().demoState);
 		Assert.True(MoveManager.MoveCount > 0);
+		Assert.False(Host.Tap("LeaderboardBtn"));
 
 		string[][] visits = {
 			new[] { "SolverBtn", "SolverSetupScene", "HomeBtn" },
@@ -26,6 +42,8 @@ public class MainMenuTests : GameTest
 			Tap(visit[2]);
 			Host.Frames(200);
 			Assert.Equal("MainMenu", Scene);
+			Assert.NotNull(GameObject.Find("PlayBtn"));
+			Assert.False(Host.Tap("LeaderboardBtn"));
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -31,5 +33,16 @@ public class MoreFunTests : GameTest
 		Tap("PlayBtn");
 		Host.Frames(2);
 		Assert.Equal("SkinChooserScene", Scene);
+
+		// Within the hour a launch opens a working menu; two hours on, MoreFun again.
+		Launch(frames: 200);
+		Assert.Equal("MainMenu", Scene);
+		Tap("PlayBtn");
+		Host.Frames(2);
+		Assert.Equal("SkinChooserScene", Scene);
+		File.WriteAllText(MoreFunSceneManager.getMoreFunDataFilePath(),
+			"{\"MoreFunLastShownDate\":\"" + DateTime.Now.AddHours(-2).ToString(MoreFunSceneManager.DATE_FORMAT) + "\"}");
+		Launch();
+		Assert.Equal("MoreFunScene", Scene);
 	}
 }

@@ -13,11 +13,13 @@ public static partial class Scenes
 		Background();
 
 		MainMenu menu = Add<MainMenu>("MainMenu");
-		menu.PlayBtn = Button3D("PlayBtn", cam.transform, new Vector3(0f, -0.9f, 3f));
-		menu.SolverBtn = Button3D("SolverBtn", cam.transform, new Vector3(-0.9f, -1.3f, 3f));
-		menu.TeacherBtn = Button3D("TeacherBtn", cam.transform, new Vector3(0.9f, -1.3f, 3f));
-		menu.LeaderboardBtn = Button3D("LeaderboardBtn", cam.transform, new Vector3(-0.9f, 1.3f, 3f));
-		menu.MoreFunBtn = Button3D("MoreFunBtn", cam.transform, new Vector3(0.9f, 1.3f, 3f));
+		// The buttons appear together after the intro; one that MainMenu hides stays hidden.
+		Transform buttons = Obj("MenuButtons", cam.transform).transform;
+		menu.PlayBtn = Button3D("PlayBtn", buttons, new Vector3(0f, -0.9f, 3f));
+		menu.SolverBtn = Button3D("SolverBtn", buttons, new Vector3(-0.9f, -1.3f, 3f));
+		menu.TeacherBtn = Button3D("TeacherBtn", buttons, new Vector3(0.9f, -1.3f, 3f));
+		menu.LeaderboardBtn = Button3D("LeaderboardBtn", buttons, new Vector3(-0.9f, 1.3f, 3f));
+		menu.MoreFunBtn = Button3D("MoreFunBtn", buttons, new Vector3(0.9f, 1.3f, 3f));
 		menu.MoreFunManagerObj = Add<MoreFunSceneManager>("MoreFunSceneManager").gameObject;
 		menu.MoreFunNotification = Obj("MoreFunNotification", menu.MoreFunBtn.transform);
 
@@ -33,6 +35,6 @@ public static partial class Scenes
 			marker.localPosition = new Vector3(0f, 3f - 1.5f * i, 2f - i);
 			menuCube.Path.Add(marker);
 		}
-		menuCube.AppearObjects = new List<Transform> { menu.PlayBtn.transform, menu.SolverBtn.transform, menu.TeacherBtn.transform, menu.LeaderboardBtn.transform, menu.MoreFunBtn.transform };
+		menuCube.AppearObjects = new List<Transform> { buttons };
 	}
 }
