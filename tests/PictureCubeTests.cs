@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -41,6 +42,19 @@ public class PictureCubeTests : GameTest
 			"expected " + expected + ", got " + actual);
 	}
 
+	// The colour that the camera sees at the middle of the cube: the atlas cell of the face, turned
+	// toward the camera, of the cubette nearest to it.
+	static Color Seen(Texture2D atlas)
+	{
+		Vector3 eye = Camera.main.transform.position;
+		Cubette nearest = Find<PictureCube>().GetComponentsInChildren<Cubette>().OrderBy(c => (c.transform.position - eye).magnitude).First();
+		Vector3[] normals = { Vector3.left, Vector3.right, Vector3.up, Vector3.down, Vector3.forward, Vector3.back };
+		int face = Enumerable.Range(0, 6).OrderByDescending(i => Vector3.Dot(nearest.transform.rotation * normals[i], eye - nearest.transform.position)).First();
+		Vector2[] uv = nearest.GetComponent<MeshFilter>().mesh.uv;
+		Vector2 centre = (uv[face * 4] + uv[face * 4 + 3]) / 2f;
+		return atlas.GetPixel((int)(centre.x * atlas.width), (int)(centre.y * atlas.height));
+	}
+
 	[Fact]
 	public void AGalleryPictureIsSavedAndShownOnTheNextVisit()
 	{
@@ -51,11 +65,13 @@ public class PictureCubeTests : GameTest
 			GalleryImage("photo.png", purple);
 			Tap("Picture1");
 			Tap("Gallery");
-			Host.Frames(30);
+			Host.Frames(120);
 			AssertColor(purple, Find<PictureCube>().Picture1.sprite.texture.GetPixel(128, 128));
 			Texture2D saved = new Texture2D(2, 2);
 			saved.LoadImage(File.ReadAllBytes(PicturePath));
 			AssertColor(purple, saved.GetPixel(128, 128));
+			// The cube has turned the face just set toward the camera.
+			AssertColor(purple, Seen(saved));
 		}
 		finally
 		{
@@ -93,6 +109,15 @@ public class PictureCubeTests : GameTest
 		{
 			Environment.SetEnvironmentVariable(NativeToolkit.ImageVariable, null);
 		}
+		Assert.Equal(before, File.ReadAllBytes(PicturePath));
+
+		// A picture file too small to be a picture is replaced by the default faces, with an error.
+		File.WriteAllBytes(PicturePath, new byte[5000]);
+		Launch("PictureCubeScene");
+		Assert.Contains("message: Error: Something went wrong and the picture cannot be used any longer", Host.State());
+		Tap("Close");
+		Assert.DoesNotContain("message:", Host.State());
+		AssertColor(Color.yellow, Find<PictureCube>().Picture2.sprite.texture.GetPixel(128, 128));
 		Assert.Equal(before, File.ReadAllBytes(PicturePath));
 	}
 }

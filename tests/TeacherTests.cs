@@ -19,7 +19,10 @@ public class TeacherTests : GameTest
 	{
 		Launch(frames: 200);
 		Tap("TeacherBtn");
-		Host.Frames(60);
+		// The first page lies on the centre marker from the first frame.
+		Host.Frames(2);
+		Assert.True(AtMarker("Teacher_01", "TeacherCenter"));
+		Host.Frames(58);
 		Assert.Equal("TeacherScene", Scene);
 		Assert.Equal("Page 1/13", PageText);
 		Assert.False(Host.Tap("LastPageBtn"));

@@ -8,9 +8,12 @@ public static partial class Scenes
 	static partial void PictureCubeScene()
 	{
 		Services();
-		MainCamera(new Vector3(0f, 0f, -3f), Vector3.zero);
+		// PictureUI turns the face just set toward -X: the camera looks at it from there.
+		MainCamera(new Vector3(-3f, 0f, 0f), Vector3.zero);
 
 		Canvas canvas = Canvas("UICanvas");
+		// The queue comes first: PictureCube.Start may show an error box.
+		MessageBoxQueue(canvas);
 		PictureUI ui = canvas.gameObject.AddComponent<PictureUI>();
 		ui.UICanvas = canvas;
 		ui.TapText = Text("TapText", canvas.transform, "Tap a picture to change it");
@@ -36,7 +39,5 @@ public static partial class Scenes
 		cube.Picture4 = pictures[3]; cube.Picture5 = pictures[4]; cube.Picture6 = pictures[5];
 		cube.ButtonSize = slots[0].rectTransform;
 		ui.UITextures = cube;
-
-		MessageBoxQueue(canvas);
 	}
 }
