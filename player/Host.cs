@@ -95,14 +95,16 @@ public static class Host
 	/// <summary>Puts a finger down at a screen point, or moves it there.</summary>
 	public static void Touch(int finger, Vector2 point)
 	{
-		if (finger == 0 && !touching)
-			slider = UIControls<Slider>().FirstOrDefault(s => s.interactable && !BehindMessageBox(s.transform) && ScreenRect((RectTransform)s.transform).Contains(point));
 		if (finger == 0)
-			touching = true;
-		if (finger == 0 && slider != null)
 		{
-			Rect rect = ScreenRect((RectTransform)slider.transform);
-			Handle(() => slider.value = Mathf.Lerp(slider.minValue, slider.maxValue, (point.x - rect.x) / rect.width));
+			if (!touching)
+				slider = UIControls<Slider>().FirstOrDefault(s => s.interactable && !BehindMessageBox(s.transform) && ScreenRect((RectTransform)s.transform).Contains(point));
+			touching = true;
+			if (slider != null)
+			{
+				Rect rect = ScreenRect((RectTransform)slider.transform);
+				Handle(() => slider.value = Mathf.Lerp(slider.minValue, slider.maxValue, (point.x - rect.x) / rect.width));
+			}
 		}
 		Input.SetTouch(finger, point);
 	}
