@@ -32,9 +32,14 @@ public class Button3D : MonoBehaviour
 		targetDownScale = DownScale * targetUpScale;
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
-		Button3DNotifier.Instance.UnRegisteButton( this );
+		// On a scene change the notifier may be destroyed first; Instance would then make a new one
+		// that outlives the scene.
+		if ( FindObjectOfType<Button3DNotifier>() != null )
+		{
+			Button3DNotifier.Instance.UnRegisteButton( this );
+		}
 	}
 
 	void OnEnable()

@@ -286,11 +286,11 @@ public partial class Cube : MonoBehaviour
 	public void Reset()
 	{
 		// destroy queues the children for removal at end of frame, so they still exist while Start
-		// rebuilds the cube. Start already creates a slice rotater, so this call adds a second
-		// one. Only the last one created is kept in sliceRotater.
+		// rebuilds the cube. Start creates the new slice rotater.
 		destroy();
+		isSolved = false;
+		shuffleElapsed = 0;
 		Start();
-		createSliceRotator();
 	}
 	
 	private void destroy(){
@@ -298,6 +298,12 @@ public partial class Cube : MonoBehaviour
 		Transform gameObject = transform;
 		for(int i=0; i < gameObject.childCount; i++) {
 			Destroy (gameObject.GetChild(i).gameObject);
+		}
+		// The face planes are root objects that Init makes anew.
+		if(xPlane != null) {
+			Destroy(xPlane.gameObject);
+			Destroy(yPlane.gameObject);
+			Destroy(zPlane.gameObject);
 		}
 	}
 
@@ -389,6 +395,8 @@ public partial class Cube : MonoBehaviour
 					gameObject.GetComponent<MeshRenderer>().material = Resources.Load(mtlFile) as Material;
 					gameObject.GetComponent<MeshRenderer>().sharedMaterial.SetTexture("_Sticker",texture);
 				}
+				else if (texture != null)
+					Destroy(texture);
 			}
 		}
 
@@ -600,10 +608,10 @@ public partial class Cube : MonoBehaviour
 					autoTurnData.target = 0;
 				}
 
-				// The larger of the two values always wins, so this is at least 0.25 s. It is then
+				// A faster flick gives a shorter turn, from 0.25 s down to at least 0.1 s. It is then
 				// shortened by the part of the turn already dragged, so a drag at 90° finishes
 				// instantly.
-				float turnTime = Mathf.Max(0.1f - dragSpeed/160,0.25f);
+				float turnTime = Mathf.Max(0.25f - dragSpeed/160,0.1f);
 				turnTime *= (1-Mathf.Abs(turnData.angle)/90) ;
 
 				autoTurnData.axis = turnData.axis;

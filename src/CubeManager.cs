@@ -473,7 +473,8 @@ public class CubeManager : Singleton<CubeManager> {
             SavedFile = (Hashtable)AmazonCommon.MiniJSON.jsonDecode(json);
 
             // Now use data
-            Timer = Convert.ToBoolean(SavedFile["Timer"]);
+            if (SavedFile.ContainsKey("Timer"))
+                Timer = Convert.ToBoolean(SavedFile["Timer"]);
             ArrayList currLayout = (ArrayList)SavedFile["Layout"];
 
             Debug.Log("Layout loaded successfully!");

@@ -42,6 +42,7 @@ public class MessageBox
     protected Button galleryButton;   
     protected List<Text> buttonText;   
     protected List<MessageBoxButtonListener> buttonListeners;
+    protected MessageBoxButtonPreset buttonPreset;
 
     /// <summary>
     /// Uses DEFAULT_BACKGROUND_COLOUR, which is black at half alpha, for the overlay.
@@ -62,6 +63,7 @@ public class MessageBox
         this.headerSprite = headerSprite;
         this.bodySprite = bodySprite;
         this.buttonSprite = buttonSprite;
+        this.buttonPreset = preset;
        
         visible = false;
         dismissed = false;
@@ -165,7 +167,7 @@ public class MessageBox
         UpdateLayout();
         // The buttons are created after the first layout pass, because button sizes and the
         // container position depend on the box and body sizes computed there.
-        CreateButtonsUsingPreset(messageInfo.Preset);
+        CreateButtonsUsingPreset(buttonPreset);
         return true;
     }
 
@@ -941,6 +943,11 @@ public class MessageBox
         if (dismissed)
         {
             Debug.LogWarning("MessageSystem: Message box is already dismissed.");
+            return true;
+        }
+        if (!initialized)
+        {
+            dismissed = true;
             return true;
         }
         if (visible)

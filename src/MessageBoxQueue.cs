@@ -220,7 +220,7 @@ public class MessageBoxQueue : MonoBehaviour {
 		}
 		
 		//Create the message
-		MessageBox message = new MessageBox(info, TargetCanvas, MessageBoxTitleFont, MessageBoxMessageFont, MessageBoxButtonFont, headerSprite, MessageBoxBodySprite, MessageBoxButtonSprite, MessageBoxButtonPreset.Okay);
+		MessageBox message = new MessageBox(info, TargetCanvas, MessageBoxTitleFont, MessageBoxMessageFont, MessageBoxButtonFont, headerSprite, MessageBoxBodySprite, MessageBoxButtonSprite, info.Preset);
 		
 		if(!message.IsValid()) {
 			Debug.LogError("MessageSystem: Failed to create message box, specified message info is invalid.");

@@ -22,10 +22,9 @@ public class MoreFunFeature
 		// Parse duration.
 		float parsedDuration = -1;
 		try {
-			// float.Parse uses the current culture, so "1.5" may fail or read differently where a
-			// comma is the decimal mark; null input throws ArgumentNullException, which is not
-			// caught.
-			parsedDuration = float.Parse (duration);
+			// The data file writes a dot as the decimal mark whatever the device's culture; null
+			// input throws ArgumentNullException, which is not caught.
+			parsedDuration = float.Parse (duration, System.Globalization.CultureInfo.InvariantCulture);
 		} catch (System.FormatException) {
 			return false;
 		}

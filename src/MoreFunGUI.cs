@@ -181,13 +181,9 @@ public class MoreFunGUI : UnityEngine.MonoBehaviour {
 
     /// <summary>
     /// Builds the header text plus one button and one title per product, all parented under the
-    /// scroll content panel. With no products it returns before creating the header.
+    /// scroll content panel. UpdateLayout places the header, so it is made even with no products.
     /// </summary>
     private void CreateProductButtons() {
-        if (this.products.Count == 0) {
-            return;
-        }
-
         this.MoreGamesHeaderTextGameObject = new UnityEngine.GameObject("HeaderText");
         this.MoreGamesHeaderText = this.MoreGamesHeaderTextGameObject.AddComponent<UnityEngine.UI.Text>();
         this.MoreGamesHeaderText.text = "More games we think you would enjoy";
@@ -203,6 +199,10 @@ public class MoreFunGUI : UnityEngine.MonoBehaviour {
         // The header is parented to the backdrop, not the panel, so it stays put while the row of
         // games scrolls.
         this.MoreGamesHeaderTextGameObject.transform.SetParent(this.MoreGamesBackdropImage.transform);
+
+        if (this.products.Count == 0) {
+            return;
+        }
 
         UnityEngine.GameObject productButtonGameObject = null;
         UnityEngine.GameObject productTitleTextGameObject = null;
@@ -698,7 +698,7 @@ public class MoreFunGUI : UnityEngine.MonoBehaviour {
         UnityEngine.TextAsset rawFileTextAsset;
         try {
             // Resources.Load returns null for a missing file instead of throwing. A null asset
-            // then fails on .text in the block below, which only catches InvalidCastException.
+            // then fails on .text in the block below, which returns false.
             rawFileTextAsset = UnityEngine.Resources.Load(resourcePath, typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset;
         }
         catch (System.Exception exception) {
@@ -864,8 +864,8 @@ public class MoreFunGUI : UnityEngine.MonoBehaviour {
                 UnityEngine.Debug.LogWarning("MoreFun: MoreFun JSON file missing product list.");
             }
         }
-        catch (System.InvalidCastException exception) {
-            UnityEngine.Debug.LogError("MoreFun: Invalid or corrupted MoreFun JSON file - invalid cast exception thrown while reading from file:");
+        catch (System.Exception exception) {
+            UnityEngine.Debug.LogError("MoreFun: Missing, invalid or corrupted MoreFun JSON file - exception thrown while reading from file:");
             UnityEngine.Debug.LogException(exception);
             return false;
         }

@@ -165,12 +165,15 @@ public class MoreFunSceneManager : Singleton<MoreFunSceneManager>
 			return false;			
 
 		// A blank file decodes to an empty object, so the key is absent and the date keeps its
-		// MinValue default.
-		Hashtable jsonData = (Hashtable)MiniJSON.jsonDecode(dataString);
+		// MinValue default. Text that is not an object, or a date that does not parse, counts as
+		// never shown, and the next showing writes the file anew.
+		Hashtable jsonData = MiniJSON.jsonDecode(dataString) as Hashtable;
+		if (jsonData == null)
+			return false;
 
 		// MoreFun last shown
 		if (jsonData.ContainsKey("MoreFunLastShownDate"))
-			MoreFunLastShownDate = DateTime.ParseExact(jsonData["MoreFunLastShownDate"].ToString(), DATE_FORMAT, null);
+			DateTime.TryParseExact(jsonData["MoreFunLastShownDate"].ToString(), DATE_FORMAT, null, System.Globalization.DateTimeStyles.None, out MoreFunLastShownDate);
 	
 		return true;
 	}

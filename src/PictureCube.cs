@@ -188,9 +188,9 @@ public class PictureCube : Cube {
 	//Set the texture at the specified face.
 	public void SetPictureFace(CubeFace face, Texture2D newPicture){
 
-		// Any picture that is not 1024x512 is scaled to 256x256 so that its pixel count matches
+		// Any picture that is not 256x256 is scaled to 256x256 so that its pixel count matches
 		// the 256x256 face texture created below.
-		if(newPicture.height != TextureHeight || newPicture.width != TextureWidth)
+		if(newPicture.height != TextureSize || newPicture.width != TextureSize)
 			TextureScale.Bilinear (newPicture, TextureSize, TextureSize);
 
 		// The requested face is remapped to a different slot, e.g. a picture for Right is stored
@@ -489,12 +489,12 @@ public class PictureCube : Cube {
 		
 		//Ensure each of the textures are the right scale.
 		for (int i = 0; i < PictureImages.Length; i++) {
-			// Anything not 1024x512 is scaled to 256x256, so each tile's pixel count matches the
+			// Anything not 256x256 is scaled to 256x256, so each tile's pixel count matches the
 			// 256x256 block it fills.
-			if (PictureImages[i].height != TextureHeight || PictureImages[i].width != TextureWidth)
+			if (PictureImages[i].height != TextureSize || PictureImages[i].width != TextureSize)
 				TextureScale.Bilinear (PictureImages [i], TextureSize, TextureSize);
 		}
-		if (CubetteSides.height != TextureHeight || CubetteSides.width != TextureWidth)
+		if (CubetteSides.height != TextureSize || CubetteSides.width != TextureSize)
 			TextureScale.Bilinear (CubetteSides, TextureSize, TextureSize);
 		
 		//Set each of the textures.

@@ -5,6 +5,11 @@ public class RenmetoSkin : MonoBehaviour
 	private static RenmetoSkin instance;
 	public GUISkin Skin;
 
+	void Awake()
+	{
+		instance = this;
+	}
+
 	/// <summary>
 	/// If no instance is set, one is created on a new GameObject. Its Skin field starts unassigned.
 	/// </summary>

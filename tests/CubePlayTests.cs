@@ -130,6 +130,11 @@ public class CubePlayTests : GameTest
 		Host.Frames(120);
 		Assert.Equal("0:02", Shown("TimerTxt"));
 		Assert.False(Cube.IsSolved);
+
+		// Reset makes a new cube, which shuffles from the start again.
+		Cube.Reset();
+		Host.Frames(60);
+		Assert.True(Cube.IsShuffling);
 	}
 
 	[Fact]
@@ -259,6 +264,10 @@ public class CubePlayTests : GameTest
 		string time = Shown("TimerTxt");
 		Host.Frames(120);
 		Assert.Equal(time, Shown("TimerTxt"));
+		// Reset after the win makes a new, unsolved cube.
+		Cube.Reset();
+		Host.Frames(1);
+		Assert.False(Cube.IsSolved);
 
 		// Signed in, the first tap opens the leaderboard, the next goes home.
 		Tap("WinFG");

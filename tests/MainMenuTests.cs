@@ -28,6 +28,9 @@ public class MainMenuTests : GameTest
 		Assert.NotEqual(DemoCube.DemoState.Intro, Find<DemoCube>().demoState);
 		Assert.True(MoveManager.MoveCount > 0);
 		Assert.False(Host.Tap("LeaderboardBtn"));
+		// A 3D button destroyed in the scene is told of no later release.
+		UnityEngine.Object.Destroy(GameObject.Find("MoreFunBtn"));
+		Host.Frames(1);
 
 		string[][] visits = {
 			new[] { "SolverBtn", "SolverSetupScene", "HomeBtn" },

@@ -42,7 +42,21 @@ public class MoreFunTests : GameTest
 		Assert.Equal("SkinChooserScene", Scene);
 		File.WriteAllText(MoreFunSceneManager.getMoreFunDataFilePath(),
 			"{\"MoreFunLastShownDate\":\"" + DateTime.Now.AddHours(-2).ToString(MoreFunSceneManager.DATE_FORMAT) + "\"}");
-		Launch();
+		// With no other games listed, the screen is still laid out, its header over an empty row.
+		TextAsset data = (TextAsset)Resources.Load("MoreFun/MoreFunData", typeof(TextAsset));
+		System.Collections.Hashtable noProducts = (System.Collections.Hashtable)AmazonCommon.MiniJSON.jsonDecode(data.text);
+		noProducts["prodlist"] = new System.Collections.ArrayList();
+		Resources.Register("MoreFun/MoreFunData", new TextAsset(AmazonCommon.MiniJSON.jsonEncode(noProducts)));
+		try
+		{
+			Launch();
+		}
+		finally
+		{
+			Resources.Register("MoreFun/MoreFunData", data);
+		}
 		Assert.Equal("MoreFunScene", Scene);
+		Assert.NotNull(GameObject.Find("HeaderText"));
+		Assert.Null(GameObject.Find("ExampleGameOneButton"));
 	}
 }

@@ -32,6 +32,8 @@ public class SolverTests : GameTest
 	public void ScrambledCubeIsSolvedStepByStep()
 	{
 		OpenSetup();
+		// Loading the layout leaves the timer setting as it was.
+		Assert.True(CubeManager.Timer);
 		Enter("R U F' L2 D B' R2 U' F L D2 B R' U2 F2 L' D' B2 R U");
 		Tap("SolveBtn");
 		Host.Frames(5);

@@ -272,6 +272,11 @@ namespace UnityEngine
 		}
 	}
 
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public class Component : Object
 	{
 		internal GameObject owner;
@@ -328,7 +333,12 @@ namespace UnityEngine
 
 		public bool enabled
 		{
-			get { return enabledFlag; }
+			get
+			{
+				if (destroyed)
+					throw new MissingReferenceException("The " + GetType().Name + " has been destroyed but is still used.");
+				return enabledFlag;
+			}
 			set
 			{
 				if (enabledFlag == value)
